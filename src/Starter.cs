@@ -193,7 +193,7 @@ public class Starter : MonoSingleton<Starter>
 
     private void AddSplashToUILayer()
     {
-        var layer = UILayerManager.instance.GetLayer(UILayer.Layer.Popup);
+        var layer = UILayerManager.instance.GetLayer(UILayerName.Top);
         _gameObjectSplash = Instantiate(splash);
         var image = _gameObjectSplash.transform.Find("Image") as RectTransform;
         // Splash image keeps its authored aspect while its height matches the UI layer height.

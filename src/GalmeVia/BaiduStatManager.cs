@@ -1,6 +1,6 @@
 using Framework;
 using UnityEngine;
-using GalmeVia.Core;
+using Core;
 
 namespace GalmeVia {
     /// <summary>

@@ -66,7 +66,7 @@ namespace ResUpdate
             _updateUnit = new SplashLoadingUpdateUnit(_transform.Find("UpdateProgress").gameObject);
             // The view takes the message layer here because Close removes it from that layer when
             // disposing.
-            _layer = MonoSingleton<UILayerManager>.instance.GetLayer(LayerType.MessageLayer);
+            _layer = MonoSingleton<UILayerManager>.instance.GetLayer(UILayerName.View);
             _listLoaderProgress = new List<ResLoader>();
             _percent = 0;
 
