@@ -635,6 +635,15 @@ public class RichTextExt : Text
         }
     }
 
+    private void Update()
+    {
+        if (_createSpriteNextFrame)
+        {
+            _createSpriteNextFrame = false;
+            CreateSprites();
+        }
+    }
+
     private void CreateSprites()
     {
         var childCount = 0;

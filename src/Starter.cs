@@ -62,6 +62,7 @@ public class Starter : MonoSingleton<Starter>
         // sets it.
         Config.IsInAudit = false;
         commandMacro.AddParallelCommands(new InitResManagerCommand(), new InitConfigCommand());
+        commandMacro.AddComand(new CheckIsInAuditCommand());
         commandMacro.AddComand(new ShowSplashCommand());
         commandMacro.AddComand(new RemoveUnuseAddonPackageData());
         commandMacro.AddComand(new InitConfigFromServer());
@@ -105,6 +106,14 @@ public class Starter : MonoSingleton<Starter>
 
     void OnApplicationPause(bool pauseStatus)
     {
+        if (pauseStatus)
+        {
+            Singleton<AppEventDispatcher>.instance.TriggerPause();
+        }
+        else
+        {
+            Singleton<AppEventDispatcher>.instance.TriggerResume();
+        }
     }
 
     private void OnStartCommandCompleted(Command command)

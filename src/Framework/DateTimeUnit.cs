@@ -792,10 +792,6 @@ namespace Framework
 
                         it = it.Next;
 
-                        _linkedBottom.RemoveFirst();
-
-                        _linkedTop.AddLast(target);
-
                         if (IsValueInLimit(target.Value.value))
 
                         {
@@ -805,6 +801,10 @@ namespace Framework
                             return;
 
                         }
+
+                        _linkedBottom.RemoveFirst();
+
+                        _linkedTop.AddLast(target);
 
                     }
 

@@ -115,7 +115,7 @@ namespace Framework
         {
             float aspect = _camera.aspect;
             CanvasScaler scaler = canvas.GetComponent<CanvasScaler>();
-            Transform container = canvas.transform.Find("Container");
+            RectTransform container = canvas.transform.Find("Container") as RectTransform;
             scaler.referenceResolution = new Vector2(1280f, 720f);
             scaler.matchWidthOrHeight = _scaler.matchWidthOrHeight;
             // 2.2222223 equals 1600/720, the same threshold at which SetPreferResolution starts
@@ -129,11 +129,11 @@ namespace Framework
                 Vector2 anchor = GlobalCache.Vector2;
                 anchor.x = fillWidth;
                 anchor.y = 0;
-                _transform.anchorMin = anchor;
+                container.anchorMin = anchor;
                 anchor = GlobalCache.Vector2;
                 anchor.x = 1.0f - fillWidth;
                 anchor.y = 1.0f;
-                _transform.anchorMax = anchor;
+                container.anchorMax = anchor;
             }
             else
             {
@@ -142,11 +142,11 @@ namespace Framework
                 Vector2 anchor = GlobalCache.Vector2;
                 anchor.x = 0;
                 anchor.y = fillHeight;
-                _transform.anchorMin = anchor;
+                container.anchorMin = anchor;
                 anchor = GlobalCache.Vector2;
                 anchor.x = 1;
                 anchor.y = 1f - fillHeight;
-                _transform.anchorMax = anchor;
+                container.anchorMax = anchor;
             }
         }
 

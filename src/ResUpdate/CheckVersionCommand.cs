@@ -58,9 +58,17 @@ namespace ResUpdate
             if (resource != null && resource.error == null)
             {
                 _latestVersion = new Version();
-                _latestVersion.Decode(resource.GetText());
+                try
+                {
+                    _latestVersion.Decode(resource.GetText());
+                }
+                catch (System.Exception e)
+                {
+                    UnityEngine.Debug.LogException(e);
+                    _latestVersion = null;
+                }
                 // Only a non-empty link replaces the stored download link.
-                if (!string.IsNullOrEmpty(_latestVersion.appUrl))
+                if (_latestVersion != null && !string.IsNullOrEmpty(_latestVersion.appUrl))
                     Config.SetAppUrl(_latestVersion.appUrl);
             }
 

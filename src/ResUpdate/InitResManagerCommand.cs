@@ -21,9 +21,9 @@ namespace ResUpdate
         {
             _semaphore = 3;
 
-            _urlAssetData = FileUtil.GetAppFileUrl("Res/assetPathData.bytes");
-            _urlDependenciesData = FileUtil.GetAppFileUrl("Res/dependenciesData.bytes");
-            _urlAddonPackageData = FileUtil.GetAppFileUrl("Res/addonPackageData.bytes");
+            _urlAssetData = FileUtil.GetFileUrl("Res/assetPathData.bytes");
+            _urlDependenciesData = FileUtil.GetFileUrl("Res/dependenciesData.bytes");
+            _urlAddonPackageData = FileUtil.GetFileUrl("Res/addonPackageData.bytes");
 
             ResManager.instance.Load(_urlAssetData, ResStorageType.Remote, OnAssetDataLoaded);
             ResManager.instance.Load(_urlDependenciesData, ResStorageType.Remote, OnDependenciesDataLoaded);

@@ -45,6 +45,7 @@ namespace ResUpdate
 
         private void OnAnimEnd(string animation, DragonBones.EventObject eventObject)
         {
+            ((StartContext)_context).loadingView.armatureComponent?.RemoveEventListener("loopComplete", OnAnimEnd);
             Scheduler.instance.RemoveFrameListener(OnTimeOut);
             OnCompleted(Status.Success);
         }

@@ -1,0 +1,10 @@
+namespace Framework
+{
+    /// <summary>
+    /// error is null when the request succeeded.
+    /// </summary>
+    public class HttpResponse
+    {
+        public string error;
+    }
+}

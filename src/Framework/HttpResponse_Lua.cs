@@ -1,0 +1,7 @@
+namespace Framework
+{
+    public class HttpResponse_Lua : HttpResponse
+    {
+        public string text;
+    }
+}

@@ -1,0 +1,279 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using Core;
+using Framework;
+using GalmeVia.Scripts.Start;
+using ResUpdate;
+using Server;
+using Start;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class NetworkTests : System.IDisposable
+{
+    private static readonly string Root = Path.GetDirectoryName(SourceFolder());
+    private static readonly string App = Path.Combine(Root, "app");
+    private static readonly string ServerData = Path.Combine(Root, "stubs", "Server");
+    private readonly string _persistent = Path.Combine(Path.GetTempPath(), "network-" + Guid.NewGuid().ToString("N"));
+    private readonly int _port = FreePort();
+    private GameServer _server;
+
+    public NetworkTests()
+    {
+        TestWorld.Reset();
+        SetPaths();
+        // The installed config.txt takes the app's place and points the program at this test's port.
+        var config = File.ReadAllText(Path.Combine(App, "StreamingAssets", "config.txt"));
+        FileUtil.SaveFile(FileConfig.LocalPath + "/config.txt", config.Replace("127.0.0.1:18080", "127.0.0.1:" + _port));
+    }
+
+    public void Dispose()
+    {
+        _server?.Dispose();
+        EngineLoop.Reset();
+        Directory.Delete(_persistent, true);
+    }
+
+    private static string SourceFolder([CallerFilePath] string path = "")
+    {
+        return Path.GetDirectoryName(path);
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    private void SetPaths()
+    {
+        Application.streamingAssetsPath = Path.Combine(App, "StreamingAssets");
+        Application.persistentDataPath = _persistent;
+        Application.temporaryCachePath = Path.Combine(_persistent, "cache");
+        FileConfig.SetupPathByVersion("1.0.0");
+    }
+
+    private void Serve(string data)
+    {
+        _server = new GameServer(Path.Combine(ServerData, data), _port);
+    }
+
+    private string CopyServerData(string malformedVersion)
+    {
+        var data = Path.Combine(_persistent, "server");
+        Directory.CreateDirectory(data);
+        File.Copy(Path.Combine(ServerData, "data", "settings.json"), Path.Combine(data, "settings.json"));
+        File.Copy(Path.Combine(ServerData, "data", "version.txt"), Path.Combine(data, "version.txt"));
+        if (malformedVersion != null)
+        {
+            File.WriteAllText(Path.Combine(data, "version.txt"), malformedVersion);
+        }
+
+        return data;
+    }
+
+    private string Url(string path)
+    {
+        return "http://127.0.0.1:" + _port + path;
+    }
+
+    private static void CreateStarter()
+    {
+        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+        var scene = AssetBundle.LoadFromFile(App);
+        var gameObject = new GameObject("Starter");
+        gameObject.SetActive(false);
+        var starter = gameObject.AddComponent<Starter>();
+        starter.splash = scene.LoadAsset<GameObject>("Splash.prefab");
+        starter.logReporter = scene.LoadAsset<GameObject>("LogReporter.prefab");
+        scene.Unload(false);
+        gameObject.SetActive(true);
+    }
+
+    private static string MainLine()
+    {
+        return Debug.logged.Find(line => line.Contains("Lua main started"));
+    }
+
+    private static bool MainStarted()
+    {
+        return MainLine() != null;
+    }
+
+    private static GameObject WaitForButton(string name)
+    {
+        Assert.True(EngineLoop.RunUntil(() => GameObject.Find(name) != null, 600));
+        return GameObject.Find(name);
+    }
+
+    private static void Click(GameObject button)
+    {
+        button.GetComponent<ClickTrigger>().OnPointerClick(null);
+    }
+
+    private static bool Run(Command command, object context)
+    {
+        var completed = 0;
+        command.completedEvent += c => completed++;
+        command.Start(context);
+        return EngineLoop.RunUntil(() => completed > 0, 2000) && completed == 1;
+    }
+
+    private static StartContext AppVersionContext()
+    {
+        var version = new Framework.Version();
+        version.Decode(File.ReadAllText(Path.Combine(App, "StreamingAssets", "version.txt")));
+        return new StartContext { appVersion = version, localVersion = version };
+    }
+
+    private static HttpResponse Request(HttpRequest request)
+    {
+        HttpResponse response = null;
+        HttpManager.instance.Request(request, r => response = r);
+        Assert.True(EngineLoop.RunUntil(() => response != null, 5000));
+        return response;
+    }
+
+    [Fact]
+    public void ServerSettingsReplaceTheLocalOnes()
+    {
+        Serve("data");
+        Config.UrlConfig = Url("/config");
+        Config.IsFamilyAppsOn = false;
+
+        Assert.True(Run(new InitConfigFromServer(), null));
+        Assert.Equal(Url("/version.txt"), Config.GetUrl("appVersionFile"));
+        Assert.Equal(Url("/res/"), Config.GetHttpServer("res"));
+        Assert.True(Config.IsFamilyAppsOn);
+    }
+
+    [Fact]
+    public void VersionCheckTakesTheServersLatestVersion()
+    {
+        Serve("data");
+        Config.Urls = new Dictionary<string, object> { { "appVersionFile", Url("/version.txt") } };
+        var context = AppVersionContext();
+
+        Assert.True(Run(new CheckVersionCommand(), context));
+        Assert.Equal(2, context.latestVersion.listResVersion.Count);
+        Assert.Equal(Url("/app/download.html"), Config.GetAppUrl());
+    }
+
+    [Fact]
+    public void StartupWithTheServerStoppedReachesMainWithTheAppVersion()
+    {
+        CreateStarter();
+
+        Assert.True(EngineLoop.RunUntil(MainStarted, 1000));
+        Assert.Equal("1.0.0", Config.LatestVersion);
+        Assert.Equal("1.0.0", Config.ResVersion);
+    }
+
+    [Fact]
+    public void AcceptedUpdateIsDownloadedUnzippedAndRecorded()
+    {
+        Serve("data");
+        CreateStarter();
+        var confirm = WaitForButton("Btn_Confirm");
+        Assert.Contains("557B", confirm.transform.parent.Find("Text").GetComponent<Text>().text);
+
+        Click(confirm);
+        var bar = GameObject.Find("Img_Progress").GetComponent<Image>();
+        var fill = 0f;
+        Assert.True(EngineLoop.RunUntil(() => (fill = Math.Max(fill, bar.fillAmount)) > 0 && MainStarted(), 2000));
+        Assert.Equal(1f, fill);
+        Assert.Equal("1.0.2", Config.ResVersion);
+        Assert.Contains("1.0.2", File.ReadAllText(FileConfig.LocalPath + "/version.txt"));
+        Assert.True(File.Exists(FileConfig.LocalPath + "/Res/common.ab/Assets/GalmeVia/Res/Common/Textures/Common.png"));
+
+        // The second start finds nothing to update and runs the installed script.
+        TestWorld.Reset();
+        SetPaths();
+        CreateStarter();
+        Assert.True(EngineLoop.RunUntil(MainStarted, 1000));
+        Assert.Contains("(res 1.0.1)", MainLine());
+        Assert.Equal("1.0.2", Config.ResVersion);
+    }
+
+    [Fact]
+    public void CancelledUpdateGoesOnWithTheInstalledResources()
+    {
+        Serve("data");
+        CreateStarter();
+        Click(WaitForButton("Btn_Cancel"));
+
+        Assert.True(EngineLoop.RunUntil(MainStarted, 1000));
+        Assert.Equal("1.0.0", Config.ResVersion);
+        Assert.False(File.Exists(FileConfig.LocalPath + "/version.txt"));
+    }
+
+    [Fact]
+    public void ForcedUpdateOffersOnlyTheConfirmView()
+    {
+        Serve("data-forced");
+        CreateStarter();
+        var confirm = WaitForButton("ConfirmView(Clone)/Dialog/Button");
+        Assert.Null(GameObject.Find("Btn_Cancel"));
+
+        Click(confirm);
+        Assert.True(EngineLoop.RunUntil(MainStarted, 2000));
+        Assert.Equal("1.0.1", Config.ResVersion);
+    }
+
+    [Fact]
+    public void JsonRequestAnswersTheCSharpCallback()
+    {
+        Serve("data");
+        var request = new HttpRequest_JsonData(Url("/config"));
+        request.AddParameter("env", "prod");
+
+        var response = (HttpResponse_Lua)Request(request);
+        Assert.Null(response.error);
+        Assert.Contains(Url("/version.txt"), response.text);
+    }
+
+    [Fact]
+    public void DownloadErrorEndsTheUpdateAndStartupGoesOn()
+    {
+        Serve(CopyServerData(null));
+        CreateStarter();
+        Click(WaitForButton("Btn_Confirm"));
+
+        Assert.True(EngineLoop.RunUntil(MainStarted, 1000));
+        Assert.Equal("1.0.0", Config.ResVersion);
+        Assert.False(File.Exists(FileConfig.LocalPath + "/version.txt"));
+    }
+
+    [Fact]
+    public void RequestTimeoutSetsTheError()
+    {
+        // Connections are accepted but never answered.
+        var silent = new TcpListener(IPAddress.Loopback, _port);
+        silent.Start();
+        var request = new HttpRequest_JsonData(Url("/config"));
+        request.TimeOutSecond = 1;
+
+        var response = Request(request);
+        silent.Stop();
+        Assert.Equal("Request timeout", response.error);
+    }
+
+    [Fact]
+    public void MalformedVersionFileCountsAsNoServerVersion()
+    {
+        Serve(CopyServerData("<html>502 Bad Gateway</html>"));
+        Config.Urls = new Dictionary<string, object> { { "appVersionFile", Url("/version.txt") } };
+        var context = AppVersionContext();
+
+        Assert.True(Run(new CheckVersionCommand(), context));
+        Assert.Same(context.appVersion, context.latestVersion);
+    }
+}
