@@ -15,7 +15,6 @@ public static class Program
         Application.streamingAssetsPath = Path.Combine(app, "StreamingAssets");
         Application.persistentDataPath = Path.GetFullPath(args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "galmevia-" + Guid.NewGuid().ToString("N")));
         Application.temporaryCachePath = Application.persistentDataPath + "-cache";
-        Application.dataPath = app;
         Directory.CreateDirectory(Application.persistentDataPath);
         Directory.CreateDirectory(Application.temporaryCachePath);
         Console.WriteLine("persistent data: " + Application.persistentDataPath);

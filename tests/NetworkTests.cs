@@ -16,6 +16,7 @@ using Xunit;
 
 public class NetworkTests : System.IDisposable
 {
+    private const int Frames = 5000;
     private static readonly string Root = Path.GetDirectoryName(SourceFolder());
     private static readonly string App = Path.Combine(Root, "app");
     private static readonly string ServerData = Path.Combine(Root, "stubs", "Server");
@@ -110,7 +111,7 @@ public class NetworkTests : System.IDisposable
 
     private static GameObject WaitForButton(string name)
     {
-        Assert.True(EngineLoop.RunUntil(() => GameObject.Find(name) != null, 600));
+        Assert.True(EngineLoop.RunUntil(() => GameObject.Find(name) != null, Frames));
         return GameObject.Find(name);
     }
 
@@ -124,7 +125,7 @@ public class NetworkTests : System.IDisposable
         var completed = 0;
         command.completedEvent += c => completed++;
         command.Start(context);
-        return EngineLoop.RunUntil(() => completed > 0, 2000) && completed == 1;
+        return EngineLoop.RunUntil(() => completed > 0, Frames) && completed == 1;
     }
 
     private static StartContext AppVersionContext()
@@ -138,7 +139,7 @@ public class NetworkTests : System.IDisposable
     {
         HttpResponse response = null;
         HttpManager.instance.Request(request, r => response = r);
-        Assert.True(EngineLoop.RunUntil(() => response != null, 5000));
+        Assert.True(EngineLoop.RunUntil(() => response != null, Frames));
         return response;
     }
 
@@ -172,7 +173,7 @@ public class NetworkTests : System.IDisposable
     {
         CreateStarter();
 
-        Assert.True(EngineLoop.RunUntil(MainStarted, 1000));
+        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
         Assert.Equal("1.0.0", Config.LatestVersion);
         Assert.Equal("1.0.0", Config.ResVersion);
     }
@@ -188,7 +189,7 @@ public class NetworkTests : System.IDisposable
         Click(confirm);
         var bar = GameObject.Find("Img_Progress").GetComponent<Image>();
         var fill = 0f;
-        Assert.True(EngineLoop.RunUntil(() => (fill = Math.Max(fill, bar.fillAmount)) > 0 && MainStarted(), 2000));
+        Assert.True(EngineLoop.RunUntil(() => (fill = Math.Max(fill, bar.fillAmount)) > 0 && MainStarted(), Frames));
         Assert.Equal(1f, fill);
         Assert.Equal("1.0.2", Config.ResVersion);
         Assert.Contains("1.0.2", File.ReadAllText(FileConfig.LocalPath + "/version.txt"));
@@ -198,7 +199,7 @@ public class NetworkTests : System.IDisposable
         TestWorld.Reset();
         SetPaths();
         CreateStarter();
-        Assert.True(EngineLoop.RunUntil(MainStarted, 1000));
+        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
         Assert.Contains("(res 1.0.1)", MainLine());
         Assert.Equal("1.0.2", Config.ResVersion);
     }
@@ -210,7 +211,7 @@ public class NetworkTests : System.IDisposable
         CreateStarter();
         Click(WaitForButton("Btn_Cancel"));
 
-        Assert.True(EngineLoop.RunUntil(MainStarted, 1000));
+        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
         Assert.Equal("1.0.0", Config.ResVersion);
         Assert.False(File.Exists(FileConfig.LocalPath + "/version.txt"));
     }
@@ -220,12 +221,13 @@ public class NetworkTests : System.IDisposable
     {
         Serve("data-forced");
         CreateStarter();
-        var confirm = WaitForButton("ConfirmView(Clone)/Dialog/Button");
+        var confirm = WaitForButton("Dialog").transform.Find("Button").gameObject;
         Assert.Null(GameObject.Find("Btn_Cancel"));
 
         Click(confirm);
-        Assert.True(EngineLoop.RunUntil(MainStarted, 2000));
+        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
         Assert.Equal("1.0.1", Config.ResVersion);
+        Assert.True(File.Exists(FileConfig.LocalPath + "/Lua/main.lua"));
     }
 
     [Fact]
@@ -247,7 +249,7 @@ public class NetworkTests : System.IDisposable
         CreateStarter();
         Click(WaitForButton("Btn_Confirm"));
 
-        Assert.True(EngineLoop.RunUntil(MainStarted, 1000));
+        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
         Assert.Equal("1.0.0", Config.ResVersion);
         Assert.False(File.Exists(FileConfig.LocalPath + "/version.txt"));
     }

@@ -109,7 +109,7 @@ public class StartupTests : System.IDisposable
     [Fact]
     public void AuditPathHandsTheSplashToStartMain()
     {
-        var starter = CreateStarter();
+        CreateStarter();
         EngineLoop.RunFrame();
         Config.IsInAudit = true;
 

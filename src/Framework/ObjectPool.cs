@@ -43,7 +43,7 @@ namespace Framework
         public void Release(T item)
         {
             item.Release();
-
+            _listFree.Add(item);
             _retainCount--;
         }
     }

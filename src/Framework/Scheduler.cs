@@ -22,12 +22,7 @@ namespace Framework
 
         private List<FrameListener> _listListener = new List<FrameListener>();
 
-        public void AddFrameListener(int frames, Action<float> listener)
-        {
-            AddFrameListener(frames, listener, 0);
-        }
-
-        public void AddFrameListener(int frames, Action<float> listener, int repeat)
+        public void AddFrameListener(int frames, Action<float> listener, int repeat = 0)
         {
             var frameListener = new FrameListener();
             frameListener.action = listener;

@@ -48,6 +48,12 @@ namespace UnityEngine
             get { return _gameObject != null ? _gameObject.transform : null; }
         }
 
+        public string tag
+        {
+            get { return _gameObject.tag; }
+            set { _gameObject.tag = value; }
+        }
+
         public T GetComponent<T>()
         {
             return _gameObject.GetComponent<T>();

@@ -11,7 +11,7 @@ namespace UnityEngine
     public static class EngineLoop
     {
         private static readonly List<Component> _components = new List<Component>();
-        private static readonly List<KeyValuePair<Object, float>> _destroys = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Object> _destroys = new List<Object>();
 
         public static event Action onFrame;
 
@@ -22,9 +22,9 @@ namespace UnityEngine
             _components.Add(c);
         }
 
-        internal static void ScheduleDestroy(Object obj, float when)
+        internal static void ScheduleDestroy(Object obj)
         {
-            _destroys.Add(new KeyValuePair<Object, float>(obj, when));
+            _destroys.Add(obj);
         }
 
         public static void RunFrame()
@@ -66,13 +66,11 @@ namespace UnityEngine
                 inFrame = false;
                 Input.EndFrame();
             }
-            foreach (var pair in _destroys.ToArray())
+            Object[] destroys = _destroys.ToArray();
+            _destroys.Clear();
+            foreach (Object obj in destroys)
             {
-                if (pair.Value <= Time.time)
-                {
-                    _destroys.Remove(pair);
-                    Object.DestroyImmediate(pair.Key);
-                }
+                Object.DestroyImmediate(obj);
             }
         }
 

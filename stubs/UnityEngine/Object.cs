@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Object): base of every engine object. A destroyed
-// object compares equal to null; Instantiate copies objects and GameObject hierarchies; Destroy is
-// carried out at the end of the running EngineLoop frame, or at once outside a frame.
+// object compares equal to null; Instantiate copies GameObject hierarchies; Destroy is carried out
+// at the end of the running EngineLoop frame, or at once outside a frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -71,78 +71,31 @@ namespace UnityEngine
             return o != null;
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate(original, null, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Instantiate(original, parent, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            if (original == null)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            if (original is GameObject go)
-            {
-                return Cloner.CloneTree(go, parent, instantiateInWorldSpace);
-            }
-            if (original is Component comp)
-            {
-                GameObject copy = Cloner.CloneTree(comp.gameObject, parent, instantiateInWorldSpace, comp, out Component mapped);
-                return mapped;
-            }
-            Object clone = (Object)original.MemberwiseCloneObject();
-            clone.name = original.name + "(Clone)";
-            return clone;
-        }
-
+        // Only GameObjects are instantiated by the callers: the copy is a new live root object.
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Instantiate((Object)original, null, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
-        private object MemberwiseCloneObject()
-        {
-            Object clone = (Object)MemberwiseClone();
-            typeof(Object).GetField("_id", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(clone, ++_nextId);
-            return clone;
+            if (!(original is GameObject go) || go == null)
+            {
+                throw new ArgumentException("The Object you want to instantiate is null or not a GameObject.");
+            }
+            return (T)(Object)Cloner.CloneTree(go);
         }
 
         public static void Destroy(Object obj)
-        {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
         {
             if (obj == null)
             {
                 return;
             }
-            if (t > 0f || EngineLoop.inFrame)
+            if (EngineLoop.inFrame)
             {
-                EngineLoop.ScheduleDestroy(obj, Time.time + t);
+                EngineLoop.ScheduleDestroy(obj);
                 return;
             }
             obj.DestroyNow();
         }
 
-        public static void DestroyImmediate(Object obj)
+        internal static void DestroyImmediate(Object obj)
         {
             if (obj != null)
             {
@@ -161,12 +114,7 @@ namespace UnityEngine
     // objects inside the copied tree pointed at their copies.
     internal static class Cloner
     {
-        public static GameObject CloneTree(GameObject original, Transform parent, bool worldStays)
-        {
-            return CloneTree(original, parent, worldStays, null, out Component unused);
-        }
-
-        public static GameObject CloneTree(GameObject original, Transform parent, bool worldStays, Component find, out Component found)
+        public static GameObject CloneTree(GameObject original)
         {
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyShells(original, null, map);
@@ -178,14 +126,6 @@ namespace UnityEngine
                     CopyFields(from, (Component)pair.Value, map);
                 }
             }
-            Transform src = original.transform;
-            Transform t = copy.transform;
-            t.SetParentRaw(parent);
-            if (worldStays)
-            {
-                t.position = src.position;
-            }
-            found = find != null && map.TryGetValue(find, out Object f) ? (Component)f : null;
             if (copy.activeInHierarchy)
             {
                 copy.Activate();

@@ -8,12 +8,6 @@ namespace UnityEngine
 {
     public sealed class RectTransform : Transform
     {
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
-
         private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
         private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
         private Vector2 _pivot = new Vector2(0.5f, 0.5f);
@@ -100,14 +94,6 @@ namespace UnityEngine
                 return sizeDriver();
             }
             return Vector2.Scale(ParentSize(), _anchorMax - _anchorMin) + _sizeDelta;
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            int i = (int)axis;
-            Vector2 d = _sizeDelta;
-            d[i] = size - ParentSize()[i] * (_anchorMax[i] - _anchorMin[i]);
-            sizeDelta = d;
         }
 
         private Vector2 AnchorReference()

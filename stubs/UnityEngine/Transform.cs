@@ -33,11 +33,6 @@ namespace UnityEngine
             return _children.ToArray();
         }
 
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
-        }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             SetParentCore(p, worldPositionStays, true);
@@ -155,12 +150,7 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex()
-        {
-            return _parent != null ? _parent._children.IndexOf(this) : 0;
-        }
-
-        public void SetSiblingIndex(int index)
+        private void SetSiblingIndex(int index)
         {
             if (_parent == null)
             {
