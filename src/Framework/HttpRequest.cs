@@ -3,7 +3,7 @@ using UnityEngine.Networking;
 namespace Framework
 {
     /// <summary>
-    /// A plain GET of the url. Subclasses send their own body.
+    /// A request of the url with its HTTP method and no body; subclasses add their own body.
     /// </summary>
     public class HttpRequest
     {
@@ -19,7 +19,9 @@ namespace Framework
 
         public virtual UnityWebRequest CreateWebRequest()
         {
-            return UnityWebRequest.Get(url);
+            var webRequest = new UnityWebRequest(url, requestType.ToString());
+            webRequest.downloadHandler = new DownloadHandlerBuffer();
+            return webRequest;
         }
     }
 }

@@ -23,9 +23,8 @@ namespace Framework
 
         public override UnityWebRequest CreateWebRequest()
         {
-            var webRequest = new UnityWebRequest(url, requestType.ToString());
+            var webRequest = base.CreateWebRequest();
             webRequest.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(Json.Serialize(_parameters)));
-            webRequest.downloadHandler = new DownloadHandlerBuffer();
             webRequest.SetRequestHeader("Content-Type", "application/json");
             return webRequest;
         }

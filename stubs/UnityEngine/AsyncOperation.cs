@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.AsyncOperation): an operation whose completion (isDone,
-// the `completed` event) is raised on the main thread during EngineLoop.RunFrame once its work is
+// Stand-in for the Unity engine (UnityEngine.AsyncOperation): an operation whose completion (the
+// `completed` event) is raised on the main thread during EngineLoop.RunFrame once its work is
 // ready; a handler added after completion is called at once, as in Unity.
 using System;
 using System.Collections.Generic;
@@ -18,18 +18,18 @@ namespace UnityEngine
             _pending.Add(this);
         }
 
-        public bool isDone { get; private set; }
+        private bool _done;
 
         public virtual float progress
         {
-            get { return isDone ? 1f : 0f; }
+            get { return _done ? 1f : 0f; }
         }
 
         public event Action<AsyncOperation> completed
         {
             add
             {
-                if (isDone)
+                if (_done)
                 {
                     value(this);
                 }
@@ -41,10 +41,6 @@ namespace UnityEngine
             remove { _completed -= value; }
         }
 
-        protected virtual void Finish()
-        {
-        }
-
         internal static void RaiseFinished()
         {
             foreach (AsyncOperation op in _pending.ToArray())
@@ -52,8 +48,7 @@ namespace UnityEngine
                 if (op._ready())
                 {
                     _pending.Remove(op);
-                    op.Finish();
-                    op.isDone = true;
+                    op._done = true;
                     try
                     {
                         op._completed?.Invoke(op);

@@ -12,14 +12,9 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         private Transform _transform;
         private bool _activeSelf = true;
-        private string _name;
 
         public int layer;
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, Type.EmptyTypes)
         {
@@ -27,7 +22,7 @@ namespace UnityEngine
 
         public GameObject(string name, params Type[] components)
         {
-            _name = name;
+            this.name = name;
             bool rect = Array.IndexOf(components, typeof(RectTransform)) >= 0;
             _transform = rect ? new RectTransform() : new Transform();
             _transform.Attach(this);
@@ -42,24 +37,9 @@ namespace UnityEngine
             }
         }
 
-        internal override string GetName()
-        {
-            return _name;
-        }
-
-        internal override void SetName(string value)
-        {
-            _name = value;
-        }
-
         public Transform transform
         {
             get { return _transform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -154,12 +134,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                if (GetComponent(req.type) == null)
                 {
-                    if (t != null && GetComponent(t) == null)
-                    {
-                        AddComponent(t);
-                    }
+                    AddComponent(req.type);
                 }
             }
             Component c = AddComponentRaw(componentType);

@@ -19,8 +19,7 @@ namespace UnityEngine.Networking
             InProgress,
             Success,
             ConnectionError,
-            ProtocolError,
-            DataProcessingError
+            ProtocolError
         }
 
         private static readonly HttpClient _client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = Timeout.InfiniteTimeSpan };
@@ -32,25 +31,22 @@ namespace UnityEngine.Networking
         private Result _result = Result.InProgress;
         private string _error;
 
-        public string url;
-        public string method;
+        private readonly string _url;
+        private readonly string _method;
         public int timeout;
         public DownloadHandler downloadHandler;
         public UploadHandler uploadHandler;
 
         public UnityWebRequest(string url, string method)
         {
-            this.url = url;
-            this.method = method;
+            _url = url;
+            _method = method;
         }
 
         public static UnityWebRequest Get(string uri)
         {
             return new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() };
         }
-
-        public bool isDone { get; private set; }
-        public long responseCode { get; private set; }
 
         public Result result
         {
@@ -71,7 +67,7 @@ namespace UnityEngine.Networking
         {
             get
             {
-                if (isDone)
+                if (_finished)
                 {
                     return 1f;
                 }
@@ -90,11 +86,6 @@ namespace UnityEngine.Networking
             var op = new UnityWebRequestAsyncOperation(this);
             Task.Run(Execute);
             return op;
-        }
-
-        internal void Complete()
-        {
-            isDone = true;
         }
 
         internal bool finished
@@ -116,11 +107,10 @@ namespace UnityEngine.Networking
         {
             try
             {
-                var uri = new Uri(url);
+                var uri = new Uri(_url);
                 if (uri.IsFile)
                 {
                     await ReadStream(File.OpenRead(uri.LocalPath), new FileInfo(uri.LocalPath).Length);
-                    responseCode = 200;
                     _result = Result.Success;
                 }
                 else if ((uri.Scheme == "http" || uri.Scheme == "https") && (uri.Host == "127.0.0.1" || uri.Host == "localhost"))
@@ -136,13 +126,13 @@ namespace UnityEngine.Networking
             {
                 Fail(_cancel.IsCancellationRequested ? "Request aborted" : "Request timeout");
             }
-            catch (Exception e) when (e is IOException || e is HttpRequestException || e is UnauthorizedAccessException)
-            {
-                Fail("Cannot connect to destination host");
-            }
             catch (UriFormatException)
             {
                 Fail("Cannot resolve destination host");
+            }
+            catch (Exception)
+            {
+                Fail("Cannot connect to destination host");
             }
             _finished = true;
         }
@@ -155,7 +145,7 @@ namespace UnityEngine.Networking
                 {
                     timeoutSource.CancelAfter(TimeSpan.FromSeconds(timeout));
                 }
-                var message = new HttpRequestMessage(new HttpMethod(method), uri);
+                var message = new HttpRequestMessage(new HttpMethod(_method), uri);
                 if (uploadHandler != null)
                 {
                     message.Content = new ByteArrayContent(uploadHandler.data ?? new byte[0]);
@@ -173,7 +163,7 @@ namespace UnityEngine.Networking
                 }
                 using (HttpResponseMessage response = await _client.SendAsync(message, HttpCompletionOption.ResponseHeadersRead, timeoutSource.Token))
                 {
-                    responseCode = (long)response.StatusCode;
+                    long responseCode = (long)response.StatusCode;
                     Stream stream = await response.Content.ReadAsStreamAsync(timeoutSource.Token);
                     await ReadStream(stream, response.Content.Headers.ContentLength ?? -1, timeoutSource.Token);
                     if (responseCode >= 400)
@@ -213,21 +203,16 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
+        private readonly UnityWebRequest _request;
+
         internal UnityWebRequestAsyncOperation(UnityWebRequest request) : base(() => request.finished)
         {
-            webRequest = request;
+            _request = request;
         }
-
-        public UnityWebRequest webRequest { get; private set; }
 
         public override float progress
         {
-            get { return webRequest.downloadProgress; }
-        }
-
-        protected override void Finish()
-        {
-            webRequest.Complete();
+            get { return _request.downloadProgress; }
         }
     }
 

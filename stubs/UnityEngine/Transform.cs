@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Transform): parent/children tree with sibling order,
-// local and world position and scale (nothing here rotates), Find("a/b"); OnTransformChildrenChanged is sent to the
-// parent's components and OnTransformParentChanged to the moved object's.
+// local and world position and scale (nothing here rotates), Find("a/b"); OnTransformChildrenChanged
+// is sent to the components of a parent whose children changed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -64,7 +64,6 @@ namespace UnityEngine
             }
             old?.SendToComponents("OnTransformChildrenChanged");
             p?.SendToComponents("OnTransformChildrenChanged");
-            SendToComponents("OnTransformParentChanged");
             if (activation)
             {
                 bool nowActive = gameObject.activeInHierarchy;
