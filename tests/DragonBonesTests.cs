@@ -1,5 +1,4 @@
 using System.IO;
-using System.Runtime.CompilerServices;
 using DragonBones;
 using Framework;
 using LuaInterface;
@@ -10,14 +9,13 @@ using Xunit;
 
 public class DragonBonesTests
 {
-    private static readonly string Root = Path.GetDirectoryName(SourceFolder());
     private readonly YBUnityFactory _factory = new YBUnityFactory(null);
     private readonly UnityDragonBonesData _hero;
 
     public DragonBonesTests()
     {
         TestWorld.Reset();
-        var bundle = AssetBundle.LoadFromFile(Path.Combine(Root, "tests", "data", "dragonbones"));
+        var bundle = AssetBundle.LoadFromFile(Path.Combine(TestWorld.Root, "tests", "data", "dragonbones"));
         _hero = new UnityDragonBonesData();
         _hero.dataName = "hero";
         _hero.dragonBonesJSON = bundle.LoadAsset<TextAsset>("hero_ske.json");
@@ -25,11 +23,6 @@ public class DragonBonesTests
         _hero.textureAtlas[0].textureAtlasJSON = bundle.LoadAsset<TextAsset>("hero_tex.json");
         _hero.textureAtlas[0].texture = bundle.LoadAsset<Texture2D>("hero_tex.png");
         bundle.Unload(false);
-    }
-
-    private static string SourceFolder([CallerFilePath] string path = "")
-    {
-        return Path.GetDirectoryName(path);
     }
 
     [Fact]
@@ -157,7 +150,7 @@ public class DragonBonesTests
     private static SplashLoadingView CreateLoadingView()
     {
         new GameObject("Managers", typeof(UILayerManager), typeof(Scheduler));
-        var bundle = AssetBundle.LoadFromFile(Path.Combine(Root, "app", "StreamingAssets", "Res", "open.ab"));
+        var bundle = AssetBundle.LoadFromFile(Path.Combine(TestWorld.App, "StreamingAssets", "Res", "open.ab"));
         var open = bundle.LoadAsset<GameObject>("Assets/GalmeVia/Res/Open/Open.prefab");
         return new SplashLoadingView(Object.Instantiate(open));
     }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using Core;
 using DragonBones;
 using Framework;
@@ -12,15 +11,13 @@ using Xunit;
 
 public class LuaTests : System.IDisposable
 {
-    private readonly string _root;
     private readonly string _persistentPath;
     private readonly LuaState _lua;
 
     public LuaTests()
     {
         TestWorld.Reset();
-        _root = RepoRoot();
-        Application.streamingAssetsPath = Path.Combine(_root, "app", "StreamingAssets");
+        Application.streamingAssetsPath = Path.Combine(TestWorld.App, "StreamingAssets");
         _persistentPath = Path.Combine(Path.GetTempPath(), "lua-tests-" + Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = _persistentPath;
         FileConfig.SetupPathByVersion("1.0.0");
@@ -34,14 +31,9 @@ public class LuaTests : System.IDisposable
         FileUtil.DeleteDirectory(_persistentPath);
     }
 
-    private static string RepoRoot([CallerFilePath] string testFile = "")
-    {
-        return Path.GetDirectoryName(Path.GetDirectoryName(testFile));
-    }
-
     private string DataUrl(string name)
     {
-        return "file://" + Path.Combine(_root, "tests", "data", "lua", name);
+        return "file://" + Path.Combine(TestWorld.Root, "tests", "data", "lua", name);
     }
 
     [Fact]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using Core;
 using Framework;
 using GalmeVia.Scripts.Start;
@@ -17,9 +16,7 @@ using Xunit;
 public class NetworkTests : System.IDisposable
 {
     private const int Frames = 5000;
-    private static readonly string Root = Path.GetDirectoryName(SourceFolder());
-    private static readonly string App = Path.Combine(Root, "app");
-    private static readonly string ServerData = Path.Combine(Root, "stubs", "Server");
+    private static readonly string ServerData = Path.Combine(TestWorld.Root, "stubs", "Server");
     private readonly string _persistent = Path.Combine(Path.GetTempPath(), "network-" + Guid.NewGuid().ToString("N"));
     private readonly int _port = FreePort();
     private GameServer _server;
@@ -29,7 +26,7 @@ public class NetworkTests : System.IDisposable
         TestWorld.Reset();
         SetPaths();
         // The installed config.txt takes the app's place and points the program at this test's port.
-        var config = File.ReadAllText(Path.Combine(App, "StreamingAssets", "config.txt"));
+        var config = File.ReadAllText(Path.Combine(TestWorld.App, "StreamingAssets", "config.txt"));
         FileUtil.SaveFile(FileConfig.LocalPath + "/config.txt", config.Replace("127.0.0.1:18080", "127.0.0.1:" + _port));
     }
 
@@ -38,11 +35,6 @@ public class NetworkTests : System.IDisposable
         _server?.Dispose();
         EngineLoop.Reset();
         Directory.Delete(_persistent, true);
-    }
-
-    private static string SourceFolder([CallerFilePath] string path = "")
-    {
-        return Path.GetDirectoryName(path);
     }
 
     private static int FreePort()
@@ -56,7 +48,7 @@ public class NetworkTests : System.IDisposable
 
     private void SetPaths()
     {
-        Application.streamingAssetsPath = Path.Combine(App, "StreamingAssets");
+        Application.streamingAssetsPath = Path.Combine(TestWorld.App, "StreamingAssets");
         Application.persistentDataPath = _persistent;
         Application.temporaryCachePath = Path.Combine(_persistent, "cache");
         FileConfig.SetupPathByVersion("1.0.0");
@@ -86,29 +78,6 @@ public class NetworkTests : System.IDisposable
         return "http://127.0.0.1:" + _port + path;
     }
 
-    private static void CreateStarter()
-    {
-        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
-        var scene = AssetBundle.LoadFromFile(App);
-        var gameObject = new GameObject("Starter");
-        gameObject.SetActive(false);
-        var starter = gameObject.AddComponent<Starter>();
-        starter.splash = scene.LoadAsset<GameObject>("Splash.prefab");
-        starter.logReporter = scene.LoadAsset<GameObject>("LogReporter.prefab");
-        scene.Unload(false);
-        gameObject.SetActive(true);
-    }
-
-    private static string MainLine()
-    {
-        return Debug.logged.Find(line => line.Contains("Lua main started"));
-    }
-
-    private static bool MainStarted()
-    {
-        return MainLine() != null;
-    }
-
     private static GameObject WaitForButton(string name)
     {
         Assert.True(EngineLoop.RunUntil(() => GameObject.Find(name) != null, Frames));
@@ -120,18 +89,10 @@ public class NetworkTests : System.IDisposable
         button.GetComponent<ClickTrigger>().OnPointerClick(null);
     }
 
-    private static bool Run(Command command, object context)
-    {
-        var completed = 0;
-        command.completedEvent += c => completed++;
-        command.Start(context);
-        return EngineLoop.RunUntil(() => completed > 0, Frames) && completed == 1;
-    }
-
     private static StartContext AppVersionContext()
     {
         var version = new Framework.Version();
-        version.Decode(File.ReadAllText(Path.Combine(App, "StreamingAssets", "version.txt")));
+        version.Decode(File.ReadAllText(Path.Combine(TestWorld.App, "StreamingAssets", "version.txt")));
         return new StartContext { appVersion = version, localVersion = version };
     }
 
@@ -150,7 +111,7 @@ public class NetworkTests : System.IDisposable
         Config.UrlConfig = Url("/config");
         Config.IsFamilyAppsOn = false;
 
-        Assert.True(Run(new InitConfigFromServer(), null));
+        Assert.True(TestWorld.Run(new InitConfigFromServer(), null));
         Assert.Equal(Url("/version.txt"), Config.GetUrl("appVersionFile"));
         Assert.Equal(Url("/res/"), Config.GetHttpServer("res"));
         Assert.True(Config.IsFamilyAppsOn);
@@ -163,7 +124,7 @@ public class NetworkTests : System.IDisposable
         Config.Urls = new Dictionary<string, object> { { "appVersionFile", Url("/version.txt") } };
         var context = AppVersionContext();
 
-        Assert.True(Run(new CheckVersionCommand(), context));
+        Assert.True(TestWorld.Run(new CheckVersionCommand(), context));
         Assert.Equal(2, context.latestVersion.listResVersion.Count);
         Assert.Equal(Url("/app/download.html"), Config.GetAppUrl());
     }
@@ -171,9 +132,9 @@ public class NetworkTests : System.IDisposable
     [Fact]
     public void StartupWithTheServerStoppedReachesMainWithTheAppVersion()
     {
-        CreateStarter();
+        TestWorld.CreateStarter();
 
-        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
+        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, Frames));
         Assert.Equal("1.0.0", Config.LatestVersion);
         Assert.Equal("1.0.0", Config.ResVersion);
     }
@@ -182,14 +143,14 @@ public class NetworkTests : System.IDisposable
     public void AcceptedUpdateIsDownloadedUnzippedAndRecorded()
     {
         Serve("data");
-        CreateStarter();
+        TestWorld.CreateStarter();
         var confirm = WaitForButton("Btn_Confirm");
         Assert.Contains("557B", confirm.transform.parent.Find("Text").GetComponent<Text>().text);
 
         Click(confirm);
         var bar = GameObject.Find("Img_Progress").GetComponent<Image>();
         var fill = 0f;
-        Assert.True(EngineLoop.RunUntil(() => (fill = Math.Max(fill, bar.fillAmount)) > 0 && MainStarted(), Frames));
+        Assert.True(EngineLoop.RunUntil(() => (fill = Math.Max(fill, bar.fillAmount)) > 0 && TestWorld.MainStarted(), Frames));
         Assert.Equal(1f, fill);
         Assert.Equal("1.0.2", Config.ResVersion);
         Assert.Contains("1.0.2", File.ReadAllText(FileConfig.LocalPath + "/version.txt"));
@@ -198,9 +159,9 @@ public class NetworkTests : System.IDisposable
         // The second start finds nothing to update and runs the installed script.
         TestWorld.Reset();
         SetPaths();
-        CreateStarter();
-        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
-        Assert.Contains("(res 1.0.1)", MainLine());
+        TestWorld.CreateStarter();
+        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, Frames));
+        Assert.Contains("(res 1.0.1)", TestWorld.MainLine());
         Assert.Equal("1.0.2", Config.ResVersion);
     }
 
@@ -208,10 +169,10 @@ public class NetworkTests : System.IDisposable
     public void CancelledUpdateGoesOnWithTheInstalledResources()
     {
         Serve("data");
-        CreateStarter();
+        TestWorld.CreateStarter();
         Click(WaitForButton("Btn_Cancel"));
 
-        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
+        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, Frames));
         Assert.Equal("1.0.0", Config.ResVersion);
         Assert.False(File.Exists(FileConfig.LocalPath + "/version.txt"));
     }
@@ -220,12 +181,12 @@ public class NetworkTests : System.IDisposable
     public void ForcedUpdateOffersOnlyTheConfirmView()
     {
         Serve("data-forced");
-        CreateStarter();
+        TestWorld.CreateStarter();
         var confirm = WaitForButton("Dialog").transform.Find("Button").gameObject;
         Assert.Null(GameObject.Find("Btn_Cancel"));
 
         Click(confirm);
-        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
+        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, Frames));
         Assert.Equal("1.0.1", Config.ResVersion);
         Assert.True(File.Exists(FileConfig.LocalPath + "/Lua/main.lua"));
     }
@@ -246,10 +207,10 @@ public class NetworkTests : System.IDisposable
     public void DownloadErrorEndsTheUpdateAndStartupGoesOn()
     {
         Serve(CopyServerData(null));
-        CreateStarter();
+        TestWorld.CreateStarter();
         Click(WaitForButton("Btn_Confirm"));
 
-        Assert.True(EngineLoop.RunUntil(MainStarted, Frames));
+        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, Frames));
         Assert.Equal("1.0.0", Config.ResVersion);
         Assert.False(File.Exists(FileConfig.LocalPath + "/version.txt"));
     }
@@ -275,7 +236,7 @@ public class NetworkTests : System.IDisposable
         Config.Urls = new Dictionary<string, object> { { "appVersionFile", Url("/version.txt") } };
         var context = AppVersionContext();
 
-        Assert.True(Run(new CheckVersionCommand(), context));
+        Assert.True(TestWorld.Run(new CheckVersionCommand(), context));
         Assert.Same(context.appVersion, context.latestVersion);
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using Core;
 using Framework;
 using ResUpdate;
@@ -11,14 +10,13 @@ using Xunit;
 
 public class StartupTests : System.IDisposable
 {
-    private static readonly string App = Path.Combine(Path.GetDirectoryName(SourceFolder()), "app");
     private const string OpenPrefab = "Assets/GalmeVia/Res/Open/Open.prefab";
     private readonly string _persistent = Path.Combine(Path.GetTempPath(), "startup-" + Guid.NewGuid().ToString("N"));
 
     public StartupTests()
     {
         TestWorld.Reset();
-        Application.streamingAssetsPath = Path.Combine(App, "StreamingAssets");
+        Application.streamingAssetsPath = Path.Combine(TestWorld.App, "StreamingAssets");
         Application.persistentDataPath = _persistent;
         Application.temporaryCachePath = Path.Combine(_persistent, "cache");
         Application.internetReachability = NetworkReachability.NotReachable;
@@ -33,55 +31,18 @@ public class StartupTests : System.IDisposable
         Directory.Delete(_persistent, true);
     }
 
-    private static string SourceFolder([CallerFilePath] string path = "")
-    {
-        return Path.GetDirectoryName(path);
-    }
-
-    private static Starter CreateStarter()
-    {
-        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
-        var scene = AssetBundle.LoadFromFile(App);
-        var gameObject = new GameObject("Starter");
-        gameObject.SetActive(false);
-        var starter = gameObject.AddComponent<Starter>();
-        starter.splash = scene.LoadAsset<GameObject>("Splash.prefab");
-        starter.logReporter = scene.LoadAsset<GameObject>("LogReporter.prefab");
-        scene.Unload(false);
-        gameObject.SetActive(true);
-        return starter;
-    }
-
-    private static bool MainStarted()
-    {
-        return MainLine() != null;
-    }
-
-    private static string MainLine()
-    {
-        return Debug.logged.Find(line => line.Contains("Lua main started"));
-    }
-
-    private static bool Run(Command command, object context)
-    {
-        var completed = 0;
-        command.completedEvent += c => completed++;
-        command.Start(context);
-        return EngineLoop.RunUntil(() => completed > 0, 3000) && completed == 1;
-    }
-
     private static void LoadIndexes()
     {
-        Assert.True(Run(new InitResManagerCommand(), null));
+        Assert.True(TestWorld.Run(new InitResManagerCommand(), null));
     }
 
     [Fact]
     public void StartupRunsEveryCommandToStartMain()
     {
-        var starter = CreateStarter();
+        var starter = TestWorld.CreateStarter();
 
-        Assert.True(EngineLoop.RunUntil(MainStarted, 3000));
-        Assert.Contains("Open(Clone)", MainLine());
+        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, 3000));
+        Assert.Contains("Open(Clone)", TestWorld.MainLine());
         Assert.True(Config.IsInstallNewApp);
         Assert.Equal("official", Config.ChannelId);
         Assert.Equal("m-count-0001", starter.GetComponent<AudioSource>().playedClips[0].name);
@@ -93,14 +54,14 @@ public class StartupTests : System.IDisposable
     {
         FileUtil.SaveFile(FileConfig.LocalPath + "/version.txt", "{\"version\":\"1.0.0\",\"listResVersion\":[{\"version\":\"1.0.0.2\",\"url\":\"a.bytes\",\"size\":1}]}");
         FileUtil.SaveFile(FileConfig.AppCache + "/image.png", "cached");
-        Assert.True(Run(new InitLocalVersionCommand(), new StartContext()));
+        Assert.True(TestWorld.Run(new InitLocalVersionCommand(), new StartContext()));
         Assert.False(Config.IsInstallNewApp);
         Assert.Equal("1.0.0.2", Config.ResVersion);
         Assert.True(File.Exists(FileConfig.AppCache + "/image.png"));
 
         FileUtil.SaveFile(FileConfig.LocalPath + "/version.txt", "{\"version\":\"0.9.0\"}");
         YResource.ClearAll();
-        Assert.True(Run(new InitLocalVersionCommand(), new StartContext()));
+        Assert.True(TestWorld.Run(new InitLocalVersionCommand(), new StartContext()));
         Assert.True(Config.IsInstallNewApp);
         Assert.Equal("1.0.0", Config.ResVersion);
         Assert.False(Directory.Exists(FileConfig.AppCache));
@@ -109,12 +70,12 @@ public class StartupTests : System.IDisposable
     [Fact]
     public void AuditPathHandsTheSplashToStartMain()
     {
-        CreateStarter();
+        TestWorld.CreateStarter();
         EngineLoop.RunFrame();
         Config.IsInAudit = true;
 
-        Assert.True(EngineLoop.RunUntil(MainStarted, 3000));
-        Assert.Contains("Splash(Clone)", MainLine());
+        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, 3000));
+        Assert.Contains("Splash(Clone)", TestWorld.MainLine());
         Assert.Null(GameObject.Find("Open(Clone)"));
     }
 
@@ -129,7 +90,7 @@ public class StartupTests : System.IDisposable
         FileUtil.SaveFile(FileConfig.LocalShareResPath + "/addon/story/story.ab", "bundle");
         FileUtil.SaveFile(FileConfig.LocalShareAddonProgramPath + "/addon/story/main.lua", "return 1");
 
-        Assert.True(Run(new RemoveUnuseAddonPackageData(), null));
+        Assert.True(TestWorld.Run(new RemoveUnuseAddonPackageData(), null));
 
         Assert.False(Directory.Exists(FileConfig.LocalShareResPath + "/addon/story"));
         Assert.False(Directory.Exists(FileConfig.LocalShareAddonProgramPath + "/addon/story"));
@@ -197,7 +158,7 @@ public class StartupTests : System.IDisposable
     [Fact]
     public void EscapePauseAndResumeReachAppEventListeners()
     {
-        CreateStarter();
+        TestWorld.CreateStarter();
         var events = new List<AppEvent>();
         foreach (var appEvent in new[] { AppEvent.Escape, AppEvent.Pause, AppEvent.Resume })
         {
@@ -215,7 +176,7 @@ public class StartupTests : System.IDisposable
     [Fact]
     public void LogReporterToggleOpensItAndStoresTheFlag()
     {
-        var starter = CreateStarter();
+        var starter = TestWorld.CreateStarter();
         Assert.Null(GameObject.Find("LogReporter(Clone)"));
 
         starter.ToggleLogReporterOpenState();
@@ -229,7 +190,7 @@ public class StartupTests : System.IDisposable
     [Fact]
     public void MissingInstalledVersionCountsAsFreshInstall()
     {
-        Assert.True(Run(new InitLocalVersionCommand(), new StartContext()));
+        Assert.True(TestWorld.Run(new InitLocalVersionCommand(), new StartContext()));
         Assert.True(Config.IsInstallNewApp);
         Assert.Equal("1.0.0", Config.LocalVersion);
     }

@@ -1,11 +1,17 @@
+using System.IO;
+using System.Runtime.CompilerServices;
 using Framework;
 using UnityEngine;
 
 /// <summary>
-/// Puts the engine stand-in and the project's process-wide state back to a fresh start before a test.
+/// Puts the engine stand-in and the project's process-wide state back to a fresh start before a test,
+/// and does the host's part where a test starts the program as the start program does.
 /// </summary>
 public static class TestWorld
 {
+    public static readonly string Root = Path.GetDirectoryName(SourceFolder());
+    public static readonly string App = Path.Combine(Root, "app");
+
     public static void Reset()
     {
         EngineLoop.Reset();
@@ -13,5 +19,45 @@ public static class TestWorld
         Singleton<ResManager>.instance.Dispose();
         Singleton<AppEventDispatcher>.instance.Dispose();
         Singleton<HttpManager>.instance.Dispose();
+    }
+
+    public static Starter CreateStarter()
+    {
+        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+        var scene = AssetBundle.LoadFromFile(App);
+        var gameObject = new GameObject("Starter");
+        gameObject.SetActive(false);
+        var starter = gameObject.AddComponent<Starter>();
+        starter.splash = scene.LoadAsset<GameObject>("Splash.prefab");
+        starter.logReporter = scene.LoadAsset<GameObject>("LogReporter.prefab");
+        scene.Unload(false);
+        gameObject.SetActive(true);
+        return starter;
+    }
+
+    public static string MainLine()
+    {
+        return Debug.logged.Find(line => line.Contains("Lua main started"));
+    }
+
+    public static bool MainStarted()
+    {
+        return MainLine() != null;
+    }
+
+    /// <summary>
+    /// Starts a command and runs frames until it completes; true when it completed exactly once.
+    /// </summary>
+    public static bool Run(Command command, object context)
+    {
+        var completed = 0;
+        command.completedEvent += c => completed++;
+        command.Start(context);
+        return EngineLoop.RunUntil(() => completed > 0, 5000) && completed == 1;
+    }
+
+    private static string SourceFolder([CallerFilePath] string path = "")
+    {
+        return Path.GetDirectoryName(path);
     }
 }

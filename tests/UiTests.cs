@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Xml;
 using Framework;
 using GalmeVia;
@@ -43,9 +42,9 @@ public class UiTests
         return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
     }
 
-    private static void LoadShaders([CallerFilePath] string testFile = "")
+    private static void LoadShaders()
     {
-        string path = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(testFile)), "app", "StreamingAssets", "Res", "shaders.ab");
+        string path = Path.Combine(TestWorld.App, "StreamingAssets", "Res", "shaders.ab");
         var resource = YResource.Get(path, ResStorageType.Local, ResLoadType.Synchronize);
         resource.SetAsset(AssetBundle.LoadFromFile(path));
         YShaderUtils.SetResource(resource);

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using Framework;
@@ -21,16 +20,11 @@ public class VideoTests
     public VideoTests()
     {
         TestWorld.Reset();
-        Application.streamingAssetsPath = Path.Combine(RepoRoot(), "app", "StreamingAssets");
+        Application.streamingAssetsPath = Path.Combine(TestWorld.App, "StreamingAssets");
         _starter = new GameObject("Starter");
         _starter.AddComponent<UILayerManager>();
         _starter.AddComponent<Scheduler>();
         _manager = _starter.AddComponent<VideoManager>();
-    }
-
-    private static string RepoRoot([CallerFilePath] string testFile = "")
-    {
-        return Path.GetDirectoryName(Path.GetDirectoryName(testFile));
     }
 
     private VideoPlayer[] Players()

@@ -64,7 +64,7 @@ namespace ResUpdate
             _txtContent = _transform.Find("Txt_Content").GetComponent<Text>();
             _armatureComponent = _transform.Find("regeng").GetComponent<UnityArmatureComponent>();
             _updateUnit = new SplashLoadingUpdateUnit(_transform.Find("UpdateProgress").gameObject);
-            // The view takes the message layer here because Close removes it from that layer when
+            // The view takes the View layer here because Close removes it from that layer when
             // disposing.
             _layer = MonoSingleton<UILayerManager>.instance.GetLayer(UILayerName.View);
             _listLoaderProgress = new List<ResLoader>();
