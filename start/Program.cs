@@ -19,6 +19,25 @@ public static class Program
         Directory.CreateDirectory(Application.temporaryCachePath);
         Console.WriteLine("persistent data: " + Application.persistentDataPath);
 
+        CreateStarter(app);
+        var started = EngineLoop.RunUntil(() =>
+        {
+            ClickUpdateConfirm();
+            return Debug.logged.Exists(line => line.Contains("Lua main started"));
+        }, 3000);
+
+        Console.WriteLine(Config.IsInstallNewApp ? "fresh install: app cache cleared" : "installed version kept");
+        Console.WriteLine("app " + Config.AppVersion + ", res " + Config.ResVersion + ", frames " + Time.frameCount);
+        Console.WriteLine(started ? "Lua main started with the loading view" : "Lua main was not reached");
+        return started ? 0 : 1;
+    }
+
+    /// <summary>
+    /// The scene's part: the main camera, and the Starter object with its splash and log-reporter
+    /// prefabs set before it wakes.
+    /// </summary>
+    public static Starter CreateStarter(string app)
+    {
         var camera = new GameObject("Main Camera").AddComponent<Camera>();
         camera.tag = "MainCamera";
         camera.orthographic = true;
@@ -31,17 +50,7 @@ public static class Program
         starter.logReporter = scene.LoadAsset<GameObject>("LogReporter.prefab");
         scene.Unload(false);
         gameObject.SetActive(true);
-
-        var started = EngineLoop.RunUntil(() =>
-        {
-            ClickUpdateConfirm();
-            return Debug.logged.Exists(line => line.Contains("Lua main started"));
-        }, 3000);
-
-        Console.WriteLine(Config.IsInstallNewApp ? "fresh install: app cache cleared" : "installed version kept");
-        Console.WriteLine("app " + Config.AppVersion + ", res " + Config.ResVersion + ", frames " + Time.frameCount);
-        Console.WriteLine(started ? "Lua main started with the loading view" : "Lua main was not reached");
-        return started ? 0 : 1;
+        return starter;
     }
 
     private static void ClickUpdateConfirm()

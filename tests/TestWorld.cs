@@ -23,16 +23,7 @@ public static class TestWorld
 
     public static Starter CreateStarter()
     {
-        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
-        var scene = AssetBundle.LoadFromFile(App);
-        var gameObject = new GameObject("Starter");
-        gameObject.SetActive(false);
-        var starter = gameObject.AddComponent<Starter>();
-        starter.splash = scene.LoadAsset<GameObject>("Splash.prefab");
-        starter.logReporter = scene.LoadAsset<GameObject>("LogReporter.prefab");
-        scene.Unload(false);
-        gameObject.SetActive(true);
-        return starter;
+        return Program.CreateStarter(App);
     }
 
     public static string MainLine()

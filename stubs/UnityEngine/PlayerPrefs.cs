@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.PlayerPrefs): keys kept in
-// Application.persistentDataPath/playerprefs.json ({"ints":{},"floats":{},"strings":{}}), read on
+// Application.persistentDataPath/playerprefs.json ({"ints":{}}), read on
 // first use; Save() writes the file.
 using System.Collections.Generic;
 using System.IO;
@@ -12,8 +12,6 @@ namespace UnityEngine
         private class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
         private static Store _store;
@@ -43,28 +41,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             Data.ints[key] = value;
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            return Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Data.strings[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Data.ints.Remove(key);
-            Data.floats.Remove(key);
-            Data.strings.Remove(key);
         }
 
         public static void Save()
