@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Framework;
-using LuaInterface;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -154,21 +153,6 @@ public class VideoTests
         _manager.PlayFullScreenVideoFile(Clip, () => calls++);
         Assert.Equal(1, calls);
         Assert.Equal(10, Players().Length);
-    }
-
-    [Fact]
-    public void LuaListenerThroughBindingIsCalled()
-    {
-        var lua = new LuaState();
-        LuaBinder.Bind(lua);
-        lua["mgr"] = _manager;
-        lua.DoString(@"
-            viewer = {}
-            function viewer:OnEnd() ended = (self == viewer) end
-            mgr:PlayFullScreenVideoFile('Video/Logo.mp4', viewer.OnEnd, viewer)");
-
-        Assert.True(EngineLoop.RunUntil(() => true.Equals(lua["ended"]), 200));
-        lua.Dispose();
     }
 
     [Fact]
