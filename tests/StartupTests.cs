@@ -50,6 +50,19 @@ public class StartupTests : System.IDisposable
     }
 
     [Fact]
+    public void StarterFitsTheCameraAndPreferredResolutionToTheClampedAspect()
+    {
+        Screen.width = 1800;
+        Screen.height = 720;
+        TestWorld.CreateStarter();
+
+        Assert.Equal(3.6f, Camera.main.orthographicSize, 3);
+        Assert.Equal(1700f, ScreenUtil.PreferWidth, 1);
+        Assert.Equal(720f, ScreenUtil.PreferHeight, 1);
+        Assert.Equal(Config.MaxAspect, ScreenUtil.PreferAspect, 3);
+    }
+
+    [Fact]
     public void InstalledVersionIsKeptAndADifferentOneClearsTheCache()
     {
         FileUtil.SaveFile(FileConfig.LocalPath + "/version.txt", "{\"version\":\"1.0.0\",\"listResVersion\":[{\"version\":\"1.0.0.2\",\"url\":\"a.bytes\",\"size\":1}]}");
