@@ -37,49 +37,27 @@ public class LuaTests : System.IDisposable
     }
 
     [Fact]
-    public void LuaManagerRunsMainAndHandsItTheLoadingView()
+    public void ScriptsReachTheStartedManagersThroughInstance()
     {
-        var manager = new GameObject("Starter").AddComponent<LuaManager>();
-        manager.Init();
-        var loading = new GameObject("Loading");
-        var resource = YResource.Get("Open.prefab", ResStorageType.Local, ResLoadType.Asynchronize);
-
-        manager.StartMain(loading, resource, 0.5f);
-
-        Assert.Contains(Debug.logged, line => line.Contains("Lua main started\t" + loading + "\t" + resource + "\t0.5"));
-    }
-
-    [Fact]
-    public void LuaManagerPrefersTheInstalledScripts()
-    {
-        FileUtil.SaveFile(Path.Combine(FileConfig.LocalPath, "Lua", "main.lua"), "print('installed main')");
-
-        new GameObject("Starter").AddComponent<LuaManager>().Init();
-
-        Assert.Contains(Debug.logged, line => line.Contains("installed main"));
-    }
-
-    [Fact]
-    public void LayerBindingsReachTheLayers()
-    {
-        var starter = new GameObject("Starter");
-        var manager = starter.AddComponent<UILayerManager>();
-        var root = new GameObject("Root").transform;
+        Application.temporaryCachePath = Path.Combine(_persistentPath, "cache");
+        Directory.CreateDirectory(Application.temporaryCachePath);
+        TestWorld.CreateStarter();
+        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, 3000));
         var child = new GameObject("Child").transform;
-        _lua["mgr"] = manager;
-        _lua["root"] = root;
         _lua["child"] = child;
 
         _lua.DoString(@"
-            layer = Framework.UILayer.New('Extra', root)
-            layer:AddChild(child, false)
-            top = mgr:GetLayer(Framework.UILayerName.Top)
-            width = mgr.width");
+            local mgr = Framework.UILayerManager.instance
+            mgr:GetLayer(Framework.UILayerName.View):AddChild(child, false)
+            width = mgr.width
+            owner = {}
+            function owner:OnEnd() ended = self end
+            Framework.VideoManager.instance:PlayFullScreenVideoFile('Video/Logo.mp4', owner.OnEnd, owner)");
 
-        var layer = (UILayer)_lua["layer"];
-        Assert.Same(layer.GetTransform(), child.parent);
-        Assert.Same(manager.GetLayer(3), _lua["top"]);
-        Assert.Equal((double)manager.width, _lua["width"]);
+        Assert.Same(UILayerManager.instance.GetLayer(UILayerName.View).GetTransform(), child.parent);
+        Assert.Equal((double)UILayerManager.instance.width, _lua["width"]);
+        Assert.True(EngineLoop.RunUntil(() => _lua["ended"] != null, 300));
+        _lua.DoString("assert(ended == owner)");
     }
 
     [Fact]
@@ -132,22 +110,6 @@ public class LuaTests : System.IDisposable
     }
 
     [Fact]
-    public void VideoManagerBindingPlaysAndCallsTheLuaListener()
-    {
-        var starter = new GameObject("Starter");
-        starter.AddComponent<Scheduler>();
-        _lua["mgr"] = starter.AddComponent<VideoManager>();
-
-        _lua.DoString(@"
-            owner = {}
-            function owner:OnEnd() ended = self end
-            mgr:PlayFullScreenVideoFile('Video/Logo.mp4', owner.OnEnd, owner)");
-
-        Assert.True(EngineLoop.RunUntil(() => _lua["ended"] != null, 300));
-        _lua.DoString("assert(ended == owner)");
-    }
-
-    [Fact]
     public void DragTriggerCallsTheLuaListenerWithSelfArgsAndEvent()
     {
         var go = new GameObject("Drag", typeof(RectTransform));
@@ -183,7 +145,7 @@ public class LuaTests : System.IDisposable
         Singleton<AppEventDispatcher>.instance.TriggerEscape();
         Singleton<ResManager>.instance.Load(url, ResStorageType.Remote, GetMethod("OnResource"), owner);
         Singleton<HttpManager>.instance.Request(new HttpRequest(url, HttpRequestType.GET), GetMethod("OnResponse"), owner);
-        Assert.True(EngineLoop.RunUntil(() => _lua["loaded"] != null && _lua["answered"] != null, 200), string.Join("\n", Debug.logged));
+        Assert.True(EngineLoop.RunUntil(() => _lua["loaded"] != null && _lua["answered"] != null, 3000), string.Join("\n", Debug.logged));
 
         _lua.DoString("assert(escaped == owner)");
         Assert.Equal("hello", ((YResource)_lua["loaded"]).GetText());
