@@ -39,10 +39,7 @@ public class LuaTests : System.IDisposable
     [Fact]
     public void ScriptsReachTheStartedManagersThroughInstance()
     {
-        Application.temporaryCachePath = Path.Combine(_persistentPath, "cache");
-        Directory.CreateDirectory(Application.temporaryCachePath);
-        TestWorld.CreateStarter();
-        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, 3000));
+        TestWorld.StartProgram(_persistentPath);
         var child = new GameObject("Child").transform;
         _lua["child"] = child;
 

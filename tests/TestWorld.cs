@@ -26,6 +26,21 @@ public static class TestWorld
         return Program.CreateStarter(App);
     }
 
+    /// <summary>
+    /// Starts the program as the start program does, with its data in the given folder, and runs
+    /// frames until Lua's main has the loading view.
+    /// </summary>
+    public static Starter StartProgram(string persistent)
+    {
+        Application.streamingAssetsPath = Path.Combine(App, "StreamingAssets");
+        Application.persistentDataPath = persistent;
+        Application.temporaryCachePath = Path.Combine(persistent, "cache");
+        Directory.CreateDirectory(Application.temporaryCachePath);
+        var starter = CreateStarter();
+        Xunit.Assert.True(EngineLoop.RunUntil(MainStarted, 3000));
+        return starter;
+    }
+
     public static string MainLine()
     {
         return Debug.logged.Find(line => line.Contains("Lua main started"));

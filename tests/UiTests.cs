@@ -10,13 +10,20 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class UiTests
+public class UiTests : System.IDisposable
 {
+    private readonly string _persistent = Path.Combine(Path.GetTempPath(), "ui-" + Guid.NewGuid().ToString("N"));
+
     public UiTests()
     {
         TestWorld.Reset();
         UIMaterialCache.Clear();
         GrayMaterials.Clear();
+    }
+
+    public void Dispose()
+    {
+        FileUtil.DeleteDirectory(_persistent);
     }
 
     private static RectTransform Node(string name, Transform parent, float width = 100f, float height = 100f)
@@ -40,14 +47,6 @@ public class UiTests
     private static object Field(object target, string name)
     {
         return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-    }
-
-    private static void LoadShaders()
-    {
-        string path = Path.Combine(TestWorld.App, "StreamingAssets", "Res", "shaders.ab");
-        var resource = YResource.Get(path, ResStorageType.Local, ResLoadType.Synchronize);
-        resource.SetAsset(AssetBundle.LoadFromFile(path));
-        YShaderUtils.SetResource(resource);
     }
 
     private static UILayerManager CreateLayerManager()
@@ -192,7 +191,7 @@ public class UiTests
     [Fact]
     public void GrayFilterGreysEveryGraphicAndRestoresThem()
     {
-        LoadShaders();
+        TestWorld.StartProgram(_persistent);
         var root = Node("Root", null);
         var image = root.gameObject.AddComponent<Image>();
         var text = Node("Label", root).gameObject.AddComponent<Text>();
@@ -214,7 +213,7 @@ public class UiTests
     [Fact]
     public void PureColorFilterTintsTheTreeAndRestoresIt()
     {
-        LoadShaders();
+        TestWorld.StartProgram(_persistent);
         var root = Node("Root", null);
         var image = root.gameObject.AddComponent<Image>();
         image.color = new Color(0.2f, 0.4f, 0.6f, 1f);

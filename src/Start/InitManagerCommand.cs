@@ -6,6 +6,7 @@ namespace Start
     {
         protected override void StartCommand()
         {
+            ResManager.instance.Load("shaders.ab", ResStorageType.Local, YShaderUtils.SetResource, ResLoadType.Synchronize);
             LuaManager.instance.Init();
             OnCompleted(Command.Status.Success);
         }
