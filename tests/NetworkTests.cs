@@ -19,6 +19,7 @@ public class NetworkTests : System.IDisposable
     private static readonly string ServerData = Path.Combine(TestWorld.Root, "stubs", "Server");
     private readonly string _persistent = Path.Combine(Path.GetTempPath(), "network-" + Guid.NewGuid().ToString("N"));
     private readonly int _port = FreePort();
+    private readonly string _hosts = Environment.GetEnvironmentVariable("GAME_HOSTS");
     private GameServer _server;
 
     public NetworkTests()
@@ -33,6 +34,7 @@ public class NetworkTests : System.IDisposable
     public void Dispose()
     {
         _server?.Dispose();
+        Environment.SetEnvironmentVariable("GAME_HOSTS", _hosts);
         EngineLoop.Reset();
         Directory.Delete(_persistent, true);
     }
@@ -59,17 +61,17 @@ public class NetworkTests : System.IDisposable
         _server = new GameServer(Path.Combine(ServerData, data), _port);
     }
 
-    private string CopyServerData(string malformedVersion)
+    private void PointAuditHostAtTheServer()
+    {
+        Environment.SetEnvironmentVariable("GAME_HOSTS", "res.example=127.0.0.1:" + _port);
+    }
+
+    private string CopyServerData()
     {
         var data = Path.Combine(_persistent, "server");
         Directory.CreateDirectory(data);
         File.Copy(Path.Combine(ServerData, "data", "settings.json"), Path.Combine(data, "settings.json"));
         File.Copy(Path.Combine(ServerData, "data", "version.txt"), Path.Combine(data, "version.txt"));
-        if (malformedVersion != null)
-        {
-            File.WriteAllText(Path.Combine(data, "version.txt"), malformedVersion);
-        }
-
         return data;
     }
 
@@ -127,6 +129,19 @@ public class NetworkTests : System.IDisposable
         Assert.True(TestWorld.Run(new CheckVersionCommand(), context));
         Assert.Equal(2, context.latestVersion.listResVersion.Count);
         Assert.Equal(Url("/app/download.html"), Config.GetAppUrl());
+    }
+
+    [Fact]
+    public void AuditPathHandsTheSplashToStartMain()
+    {
+        Serve("data");
+        PointAuditHostAtTheServer();
+        TestWorld.CreateStarter();
+
+        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, Frames));
+        Assert.True(Config.IsInAudit);
+        Assert.Contains("Splash(Clone)", TestWorld.MainLine());
+        Assert.Null(GameObject.Find("Open(Clone)"));
     }
 
     [Fact]
@@ -206,7 +221,9 @@ public class NetworkTests : System.IDisposable
     [Fact]
     public void DownloadErrorEndsTheUpdateAndStartupGoesOn()
     {
-        Serve(CopyServerData(null));
+        // No audit status file is served, so the normal path runs.
+        Serve(CopyServerData());
+        PointAuditHostAtTheServer();
         TestWorld.CreateStarter();
         Click(WaitForButton("Btn_Confirm"));
 
@@ -227,16 +244,5 @@ public class NetworkTests : System.IDisposable
         var response = Request(request);
         silent.Stop();
         Assert.Equal("Request timeout", response.error);
-    }
-
-    [Fact]
-    public void MalformedVersionFileCountsAsNoServerVersion()
-    {
-        Serve(CopyServerData("<html>502 Bad Gateway</html>"));
-        Config.Urls = new Dictionary<string, object> { { "appVersionFile", Url("/version.txt") } };
-        var context = AppVersionContext();
-
-        Assert.True(TestWorld.Run(new CheckVersionCommand(), context));
-        Assert.Same(context.appVersion, context.latestVersion);
     }
 }

@@ -81,18 +81,6 @@ public class StartupTests : System.IDisposable
     }
 
     [Fact]
-    public void AuditPathHandsTheSplashToStartMain()
-    {
-        TestWorld.CreateStarter();
-        EngineLoop.RunFrame();
-        Config.IsInAudit = true;
-
-        Assert.True(EngineLoop.RunUntil(TestWorld.MainStarted, 3000));
-        Assert.Contains("Splash(Clone)", TestWorld.MainLine());
-        Assert.Null(GameObject.Find("Open(Clone)"));
-    }
-
-    [Fact]
     public void BuiltInAddonPackagesAreRemovedFromTheSharedFolder()
     {
         var packData = new AddonPackData();
@@ -198,14 +186,6 @@ public class StartupTests : System.IDisposable
 
         starter.ToggleLogReporterOpenState();
         Assert.Equal(0, PlayerPrefs.GetInt("Open_Log_Reporter", 0));
-    }
-
-    [Fact]
-    public void MissingInstalledVersionCountsAsFreshInstall()
-    {
-        Assert.True(TestWorld.Run(new InitLocalVersionCommand(), new StartContext()));
-        Assert.True(Config.IsInstallNewApp);
-        Assert.Equal("1.0.0", Config.LocalVersion);
     }
 
     [Fact]

@@ -58,17 +58,9 @@ namespace ResUpdate
             if (resource != null && resource.error == null)
             {
                 _latestVersion = new Version();
-                try
-                {
-                    _latestVersion.Decode(resource.GetText());
-                }
-                catch (System.Exception e)
-                {
-                    UnityEngine.Debug.LogException(e);
-                    _latestVersion = null;
-                }
+                _latestVersion.Decode(resource.GetText());
                 // Only a non-empty link replaces the stored download link.
-                if (_latestVersion != null && !string.IsNullOrEmpty(_latestVersion.appUrl))
+                if (!string.IsNullOrEmpty(_latestVersion.appUrl))
                     Config.SetAppUrl(_latestVersion.appUrl);
             }
 

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine.Networking.UnityWebRequest and its handlers): file:// and
 // http(s):// on 127.0.0.1 or localhost are really read on a background task (progress, timeout in
 // seconds, raw upload body, HTTP status); any other host fails as a network error ("Cannot resolve
-// destination host") without connecting. Completion is raised during EngineLoop.RunFrame.
+// destination host") without connecting. The setting GAME_HOSTS (host=address pairs, comma-separated,
+// e.g. res.example=127.0.0.1:18080) sends a request for a listed host to that address on this
+// machine over plain http, same path and query. Completion is raised during EngineLoop.RunFrame.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -107,7 +109,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                var uri = new Uri(_url);
+                var uri = MapHost(new Uri(_url));
                 if (uri.IsFile)
                 {
                     await ReadStream(File.OpenRead(uri.LocalPath), new FileInfo(uri.LocalPath).Length);
@@ -154,13 +156,6 @@ namespace UnityEngine.Networking
                         message.Content.Headers.TryAddWithoutValidation("Content-Type", type);
                     }
                 }
-                foreach (var header in _headers)
-                {
-                    if (header.Key != "Content-Type")
-                    {
-                        message.Headers.TryAddWithoutValidation(header.Key, header.Value);
-                    }
-                }
                 using (HttpResponseMessage response = await _client.SendAsync(message, HttpCompletionOption.ResponseHeadersRead, timeoutSource.Token))
                 {
                     long responseCode = (long)response.StatusCode;
@@ -192,6 +187,19 @@ namespace UnityEngine.Networking
                     Interlocked.Add(ref _received, n);
                 }
             }
+        }
+
+        private static Uri MapHost(Uri uri)
+        {
+            foreach (string pair in (Environment.GetEnvironmentVariable("GAME_HOSTS") ?? "").Split(','))
+            {
+                string[] parts = pair.Split('=');
+                if (parts.Length == 2 && parts[0].Trim() == uri.Host)
+                {
+                    return new Uri("http://" + parts[1].Trim() + uri.PathAndQuery);
+                }
+            }
+            return uri;
         }
 
         private void Fail(string message)
