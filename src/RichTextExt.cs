@@ -89,6 +89,8 @@ public class RichTextExt : Text
     private static readonly string ItalicsNode = "i";
     private static readonly string FontNode = "font";
     private static readonly string TextNode = "#text";
+    private static readonly string WhitespaceNode = "#whitespace";
+    private static readonly string SignificantWhitespaceNode = "#significant-whitespace";
     private static readonly string SpriteNode = "quad";
     private static readonly string HrefNode = "a";
     private static readonly string UnderlineNode = "u";
@@ -225,6 +227,7 @@ public class RichTextExt : Text
         var xmlDoc = new XmlDocument();
         // No resolver, so external entities and DTD references in the text are not fetched.
         xmlDoc.XmlResolver = null;
+        xmlDoc.PreserveWhitespace = true;
         xmlDoc.LoadXml(_outputText);
         var rootNode = xmlDoc.ChildNodes[0];
         ParseNode(rootNode);
@@ -384,6 +387,8 @@ public class RichTextExt : Text
             mapType2parser.Add(ItalicsNode, ParseItalicsNode);
             mapType2parser.Add(FontNode, ParseFontNode);
             mapType2parser.Add(TextNode, ParseTextNode);
+            mapType2parser.Add(WhitespaceNode, ParseTextNode);
+            mapType2parser.Add(SignificantWhitespaceNode, ParseTextNode);
             mapType2parser.Add(UnderlineNode, ParseUnderlineNode);
             mapType2parser.Add(HrefNode, ParseHrefNode);
             mapType2parser.Add(SpriteNode, ParseSpriteNode);
@@ -424,9 +429,9 @@ public class RichTextExt : Text
         var vertexCount = listVertex.Count - 4;
 
         vertexHelper.Clear();
-        // Runs on the generator's vertices before they are scaled, so sprite positions are in
-        // pixel units, not the label's units.
-        ClearQuadUv(listVertex);
+        // Runs on the generator's vertices before they are scaled; sprite positions are scaled and
+        // shifted as the mesh is, so they are in the label's units.
+        ClearQuadUv(listVertex, unitsPerPixel, vector);
 
         if (vector != Vector2.zero)
         {
@@ -475,7 +480,7 @@ public class RichTextExt : Text
         }
     }
 
-    private void ClearQuadUv(IList<UIVertex> listVertex)
+    private void ClearQuadUv(IList<UIVertex> listVertex, float unitsPerPixel, Vector2 vector)
     {
         var size = _listSpriteTag.Count;
         if (size == 0)
@@ -506,6 +511,7 @@ public class RichTextExt : Text
 
             var rightBottomIndex = startIndex;
             var vertex = listVertex[rightBottomIndex];
+            vertex.position = vertex.position * unitsPerPixel + (Vector3)vector;
             // Centre of the image from the quad's first vertex: for size 32 this is (+16, -16 - 8)
             // from that vertex.
             info.position = new Vector2(vertex.position.x + info.size * 0.5f, vertex.position.y - info.size * 0.5f - info.size * 0.25f);

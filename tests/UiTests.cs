@@ -252,21 +252,23 @@ public class UiTests : System.IDisposable
     [Fact]
     public void RichTextGivesOutputLinkBoundsAndSprites()
     {
-        var rich = Node("Rich", null, 400f, 100f).gameObject.AddComponent<RichTextExt>();
+        var canvas = new GameObject("Canvas").AddComponent<Canvas>();
+        canvas.scaleFactor = 1.5f;
+        var rich = Node("Rich", canvas.transform, 400f, 100f).gameObject.AddComponent<RichTextExt>();
         rich.font = new Font();
         rich.fontSize = 20;
-        rich.text = "a<b>b</b><i>c</i><font size=\"30\" color=\"#ff0000\">d</font><u>e</u>"
+        rich.text = "a<b>b</b> <i>c</i><font size=\"30\" color=\"#ff0000\">d</font><u>e</u>"
             + "<a type=\"url\" value=\"x\">link</a><quad type=\"emoji\" value=\"1\" size=\"32\"/>";
-        Assert.Equal("a<b>b</b><i>c</i><size=30><color=#ff0000>d</color></size>elink"
+        Assert.Equal("a<b>b</b> <i>c</i><size=30><color=#ff0000>d</color></size>elink"
             + "<quad type=\"emoji\" value=\"1\" size=\"32\" />", Field(rich, "_outputText"));
 
         EngineLoop.RunFrames(2);
         var link = (RichTextExt.HrefTagInfo)((IList)Field(rich, "_listHrefTag"))[0];
         Assert.Equal("x", link.value);
-        Assert.Equal(new Vector4(-145f, -105f, 30f, 50f), new Vector4(link.bound.xMin, link.bound.xMax, link.bound.yMin, link.bound.yMax));
+        Assert.Equal(new Vector4(-135f, -95f, 30f, 50f), new Vector4(link.bound.xMin, link.bound.xMax, link.bound.yMin, link.bound.yMax));
         var sprite = (RectTransform)rich.transform.Find("Sprites/Sprite_0");
         Assert.Equal(new Vector2(32f, 32f), sprite.sizeDelta);
-        Near(new Vector2(-89f, 38f), sprite.anchoredPosition);
+        Near(new Vector2(-79f, 38f), sprite.anchoredPosition);
     }
 
     [Fact]
@@ -291,6 +293,12 @@ public class UiTests : System.IDisposable
         EngineLoop.RunFrame();
         Near(new Vector2(1280f, 720f), view.rect.size);
         Assert.Equal(Vector2.zero, ((RectTransform)canvas.Find("Fill/Left")).sizeDelta);
+        var popup = Node("Popup", null).gameObject.AddComponent<Canvas>();
+        popup.gameObject.AddComponent<CanvasScaler>();
+        var container = Node("Container", popup.transform);
+        manager.SetCanvasToPreferResolution(popup);
+        Assert.Equal(Vector2.zero, container.anchorMin);
+        Assert.Equal(Vector2.one, container.anchorMax);
 
         Screen.width = 1800;
         manager.SetPreferResolution(4f / 3f, 2.5f);
@@ -299,9 +307,6 @@ public class UiTests : System.IDisposable
         Assert.Equal(100f, ((RectTransform)canvas.Find("Fill/Left")).sizeDelta.x, 3);
         Assert.Equal(1280f, Node("Stretch", view).gameObject.AddComponent<UIStretch>().GetComponent<RectTransform>().rect.width, 3);
 
-        var popup = Node("Popup", null).gameObject.AddComponent<Canvas>();
-        popup.gameObject.AddComponent<CanvasScaler>();
-        var container = Node("Container", popup.transform);
         manager.SetCanvasToPreferResolution(popup);
         Assert.Equal(new Vector2(100f / 1800f, 1f - 100f / 1800f), new Vector2(container.anchorMin.x, container.anchorMax.x));
         Assert.Equal(new Vector2(0.5f, 0.5f), ((RectTransform)canvas).anchorMin);

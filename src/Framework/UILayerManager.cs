@@ -138,7 +138,7 @@ namespace Framework
             else
             {
                 float height = 1280f / aspect;
-                float fillHeight = 0.5f * (height - (720f + 240.0f)) / height;
+                float fillHeight = Mathf.Max(0f, 0.5f * (height - (720f + 240.0f)) / height);
                 Vector2 anchor = GlobalCache.Vector2;
                 anchor.x = 0;
                 anchor.y = fillHeight;
