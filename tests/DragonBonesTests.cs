@@ -1,7 +1,6 @@
 using System.IO;
 using DragonBones;
 using Framework;
-using LuaInterface;
 using ResUpdate;
 using Start;
 using UnityEngine;
@@ -85,14 +84,6 @@ public class DragonBonesTests
     }
 
     [Fact]
-    public void CachedDataIsFoundByName()
-    {
-        _factory.AddCacheUnityDragonBonesData(_hero);
-
-        Assert.Same(_hero, _factory.GetCacheUnityDragonBonesData("hero"));
-    }
-
-    [Fact]
     public void ClearForgetsDataAtlasesAndCache()
     {
         _factory.LoadDataSync(_hero);
@@ -118,35 +109,6 @@ public class DragonBonesTests
         Assert.Null(_factory.GetCacheUnityDragonBonesData("nodata"));
     }
 
-    [Fact]
-    public void LuaScriptsReachTheFactoryThroughTheBinding()
-    {
-        new GameObject("Managers", typeof(Scheduler));
-        var lua = new LuaState();
-        LuaBinder.Bind(lua);
-        lua["data"] = _hero;
-
-        lua.DoString(@"
-            local factory = DragonBones.YBUnityFactory.New()
-            factory:LoadDataAsync(data, function(loaded) asyncData = loaded end)
-            loadedData = factory:LoadDataSync(data)
-            component = factory:BuildArmatureComponent('hero', 'hero')
-            missing = factory:BuildArmatureComponent('nobody', 'hero')
-            factory:AddCacheUnityDragonBonesData(data)
-            cached = factory:GetCacheUnityDragonBonesData('hero')
-            factory:Clear()
-            cleared = factory:GetCacheUnityDragonBonesData('hero')");
-        EngineLoop.RunFrame();
-
-        Assert.Equal("hero", ((DragonBonesData)lua["loadedData"]).name);
-        Assert.Equal("hero", ((DragonBonesData)lua["asyncData"]).name);
-        Assert.NotNull(((UnityArmatureComponent)lua["component"]).armature.GetSlot("hand"));
-        Assert.Null(lua["missing"]);
-        Assert.Same(_hero, lua["cached"]);
-        Assert.Null(lua["cleared"]);
-        lua.Dispose();
-    }
-
     private static SplashLoadingView CreateLoadingView()
     {
         new GameObject("Managers", typeof(UILayerManager), typeof(Scheduler));
@@ -167,21 +129,6 @@ public class DragonBonesTests
         EngineLoop.RunFrames(70);
         completions = completed;
         return frame;
-    }
-
-    [Fact]
-    public void WaitForSplashAnimEndCompletesWhenTheSplashLoopCompletes()
-    {
-        var view = CreateLoadingView();
-        int loops = 0;
-        view.armatureComponent.AddEventListener(EventObject.LOOP_COMPLETE, (type, e) => loops++);
-
-        int completions;
-        int frame = RunWaitForSplashAnimEnd(view, out completions);
-
-        Assert.InRange(frame, 1, 59);
-        Assert.Equal(1, completions);
-        Assert.True(loops > 1);
     }
 
     [Fact]

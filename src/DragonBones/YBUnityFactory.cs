@@ -174,11 +174,6 @@ namespace DragonBones
 
         public DragonBonesData LoadDragonBonesData(TextAsset dragonBonesJSON, string name = "", float scale = 0.01f)
         {
-            if (dragonBonesJSON == null)
-            {
-                return null;
-            }
-
             return LoadDragonBonesData(dragonBonesJSON.text, name, scale);
         }
 

@@ -22,9 +22,6 @@ namespace Framework
 
         private void OnSoundLoaded(YResource resource)
         {
-            if (!string.IsNullOrEmpty(resource.error))
-                return;
-
             resource.Retain();
             _audioSource.PlayOneShot(resource.GetAsset<AudioClip>());
         }

@@ -18,11 +18,7 @@ namespace Framework
         {
             _luaState = new LuaState();
             LuaBinder.Bind(_luaState);
-            if (FileConfig.LocalPath != null)
-            {
-                _luaState.AddSearchPath(Path.Combine(FileConfig.LocalPath, "Lua"));
-            }
-
+            _luaState.AddSearchPath(Path.Combine(FileConfig.LocalPath, "Lua"));
             _luaState.AddSearchPath(Path.Combine(FileConfig.AppPath, "Lua"));
             _luaState.DoFile(MainScript);
         }

@@ -20,11 +20,6 @@ namespace DragonBones
             animation = new Animation(this);
         }
 
-        public string name
-        {
-            get { return armatureData.name; }
-        }
-
         public WorldClock clock
         {
             get { return _clock; }

@@ -15,8 +15,6 @@ namespace DragonBones
 
     public interface IEventDispatcher<T>
     {
-        void AddDBEventListener(string type, ListenerDelegate<T> listener);
-        void DispatchDBEvent(string type, T eventObject);
     }
 
     public class DragonBoneEventDispatcher : MonoBehaviour, IEventDispatcher<EventObject>

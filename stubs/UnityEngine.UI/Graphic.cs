@@ -172,18 +172,9 @@ namespace UnityEngine.UI
             SetVerticesDirty();
         }
 
-        // A plain graphic fills its rect with one quad of its colour.
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
-            Rect r = rectTransform.rect;
             vh.Clear();
-            vh.AddUIVertexQuad(new[]
-            {
-                new UIVertex { position = new Vector3(r.xMin, r.yMax), color = color },
-                new UIVertex { position = new Vector3(r.xMax, r.yMax), color = color, uv0 = new Vector2(1f, 0f) },
-                new UIVertex { position = new Vector3(r.xMax, r.yMin), color = color, uv0 = Vector2.one },
-                new UIVertex { position = new Vector3(r.xMin, r.yMin), color = color, uv0 = new Vector2(0f, 1f) }
-            });
         }
 
         private void Rebuild()

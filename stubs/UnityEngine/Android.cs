@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Android bridge (UnityEngine.AndroidJavaObject, AndroidJavaClass):
-// there is no device. Every new/Call/CallStatic/Get/GetStatic/Set is recorded in `calls`; values come
+// there is no device. Every new/Call/CallStatic/Get/GetStatic is recorded in `calls`; values come
 // from `answers` keyed by method or field name (an Action<object[]> there is invoked with the call's
 // arguments); without an answer an AndroidJavaObject result is a new object named after the member,
 // any other result default(T).
@@ -81,11 +81,6 @@ namespace UnityEngine
             Answer<object>(methodName, args);
         }
 
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            return Answer<T>(methodName, args);
-        }
-
         public T Get<T>(string fieldName)
         {
             return Answer<T>(fieldName, new object[0]);
@@ -94,11 +89,6 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             return Answer<T>(fieldName, new object[0]);
-        }
-
-        public void Set<T>(string fieldName, T value)
-        {
-            Record(fieldName, new object[] { value });
         }
 
         public void Dispose()

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.AnimationCurve, Keyframe, AnimationBlendMode): a curve
-// through keyframes evaluated by cubic Hermite interpolation with the keys' tangents, clamped
+// through keyframes evaluated by cubic Hermite interpolation with flat tangents, clamped
 // outside the first and last key.
 namespace UnityEngine
 {
@@ -11,22 +11,14 @@ namespace UnityEngine
 
     public struct Keyframe
     {
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f)
-        {
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
+        public Keyframe(float time, float value)
         {
             this.time = time;
             this.value = value;
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
         }
 
         public float time { get; set; }
         public float value { get; set; }
-        public float inTangent { get; set; }
-        public float outTangent { get; set; }
     }
 
     public class AnimationCurve
@@ -59,8 +51,7 @@ namespace UnityEngine
                     float t = dt > 0f ? (time - a.time) / dt : 1f;
                     float t2 = t * t;
                     float t3 = t2 * t;
-                    return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent
-                        + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
+                    return (2f * t3 - 3f * t2 + 1f) * a.value + (-2f * t3 + 3f * t2) * b.value;
                 }
             }
             return k[k.Length - 1].value;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's assets (UnityEngine.AssetBundle, TextAsset). A
-// bundle is a FOLDER, or a zip file, holding files at their asset paths (e.g.
+// bundle is a folder holding files at their asset paths (e.g.
 // "Assets/Res/UI/Open.prefab"). By extension a file becomes:
 //   .prefab                               GameObject (the stand-in JSON tree, see Prefab.cs)
 //   .txt .json .lua .xml .bytes .csv      TextAsset (text + bytes)
@@ -15,7 +15,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -33,27 +32,9 @@ namespace UnityEngine
         {
             _path = path;
             name = Path.GetFileName(path);
-            if (Directory.Exists(path))
+            foreach (string file in Directory.GetFiles(path, "*", SearchOption.AllDirectories))
             {
-                foreach (string file in Directory.GetFiles(path, "*", SearchOption.AllDirectories))
-                {
-                    _files[Path.GetRelativePath(path, file).Replace('\\', '/')] = File.ReadAllBytes(file);
-                }
-            }
-            else
-            {
-                using (ZipArchive zip = ZipFile.OpenRead(path))
-                {
-                    foreach (ZipArchiveEntry entry in zip.Entries.Where(e => !e.FullName.EndsWith("/")))
-                    {
-                        using (var stream = entry.Open())
-                        using (var memory = new MemoryStream())
-                        {
-                            stream.CopyTo(memory);
-                            _files[entry.FullName] = memory.ToArray();
-                        }
-                    }
-                }
+                _files[Path.GetRelativePath(path, file).Replace('\\', '/')] = File.ReadAllBytes(file);
             }
         }
 
@@ -65,21 +46,12 @@ namespace UnityEngine
                 Debug.LogError("The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded.");
                 return null;
             }
-            if (!File.Exists(full) && !Directory.Exists(full))
+            if (!Directory.Exists(full))
             {
                 Debug.LogError("Unable to open archive file: " + path);
                 return null;
             }
-            AssetBundle bundle;
-            try
-            {
-                bundle = new AssetBundle(full);
-            }
-            catch (InvalidDataException)
-            {
-                Debug.LogError("Unable to read header from archive file: " + path);
-                return null;
-            }
+            AssetBundle bundle = new AssetBundle(full);
             _loaded[full] = bundle;
             return bundle;
         }

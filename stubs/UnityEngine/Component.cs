@@ -59,11 +59,6 @@ namespace UnityEngine
             return _gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return _gameObject.GetComponents<T>();

@@ -81,16 +81,12 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
     }
 
     public sealed class Texture2D : Texture
     {
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
     }
 
@@ -98,8 +94,6 @@ namespace UnityEngine
     {
         public RenderTexture(int width, int height, int depth)
         {
-            this.width = width;
-            this.height = height;
         }
     }
 
@@ -130,7 +124,6 @@ namespace UnityEngine
 
     public sealed class TextMesh : Component
     {
-        public string text = "";
         public Color color = Color.white;
     }
 }

@@ -7,21 +7,19 @@ namespace UnityEngine
         private const float frameStep = 1f / 30f;
 
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
 
         internal static void Advance()
         {
             deltaTime = frameStep;
-            time += frameStep;
             realtimeSinceStartup += frameStep;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            deltaTime = time = realtimeSinceStartup = 0f;
+            deltaTime = realtimeSinceStartup = 0f;
             frameCount = 0;
         }
     }
