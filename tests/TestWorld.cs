@@ -30,15 +30,14 @@ public static class TestWorld
     /// Starts the program as the start program does, with its data in the given folder, and runs
     /// frames until Lua's main has the loading view.
     /// </summary>
-    public static Starter StartProgram(string persistent)
+    public static void StartProgram(string persistent)
     {
         Application.streamingAssetsPath = Path.Combine(App, "StreamingAssets");
         Application.persistentDataPath = persistent;
         Application.temporaryCachePath = Path.Combine(persistent, "cache");
         Directory.CreateDirectory(Application.temporaryCachePath);
-        var starter = CreateStarter();
+        CreateStarter();
         Xunit.Assert.True(EngineLoop.RunUntil(MainStarted, 3000));
-        return starter;
     }
 
     public static string MainLine()

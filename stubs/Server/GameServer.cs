@@ -1,7 +1,7 @@
 // Stand-in for the game's config and resource servers: a plain HTTP server on 127.0.0.1 that answers
 // the config request (POST /config with a JSON body) with settings.json and serves every other path
-// as a file from its data folder (version.txt, res/*.bytes, the audit status files). In .json and .txt files "{server}" is
-// replaced by the server's own address, so the data work on any port.
+// as a file from its data folder (version.txt, res/*.bytes, the audit status files). In .json and
+// .txt files "{server}" is replaced by the server's own address, so the data work on any port.
 using System;
 using System.IO;
 using System.Net;
@@ -18,7 +18,7 @@ namespace Server
 
         public GameServer(string dataDirectory, int port)
         {
-            _dataDirectory = Path.GetFullPath(dataDirectory) + Path.DirectorySeparatorChar;
+            _dataDirectory = Path.GetFullPath(dataDirectory);
             _address = "http://127.0.0.1:" + port;
             _listener.Prefixes.Add(_address + "/");
             _listener.Start();
