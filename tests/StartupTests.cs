@@ -116,6 +116,13 @@ public class StartupTests : System.IDisposable
         Assert.Same(loader, ResManager.instance.Load(url, ResStorageType.Remote, r => calls += 10));
         Assert.True(EngineLoop.RunUntil(() => calls == 11, 1000));
 
+        var version = YResource.Find(url);
+        version.Dispose();
+        YResource again = null;
+        ResManager.instance.Load(url, ResStorageType.Remote, r => again = r);
+        Assert.True(EngineLoop.RunUntil(() => again != null, 1000));
+        Assert.NotSame(version, again);
+
         var channelUrl = FileUtil.GetAppFileUrl("channel.txt");
         Action<YResource> callback = r => calls++;
         ResManager.instance.Load(channelUrl, ResStorageType.Remote, callback);
@@ -123,6 +130,7 @@ public class StartupTests : System.IDisposable
         EngineLoop.RunFrames(20);
         Assert.Equal(11, calls);
         Assert.Null(ResLoader.Find(YResource.Find(channelUrl)));
+        YResource.ClearAll();
     }
 
     [Fact]

@@ -96,6 +96,13 @@ public class UiTests : System.IDisposable
         Assert.True(units[0].IsFocusing && !units[1].IsFocusing);
         Assert.True(tabs[0].transform.Find("Select").gameObject.activeSelf);
         Assert.False(tabs[1].transform.Find("Select").gameObject.activeSelf);
+
+        drag.OnPointerDown(Pointer(1000f));
+        drag.OnDrag(Pointer(600f));
+        drag.OnPointerUp(Pointer(600f));
+        EngineLoop.RunFrames(10);
+        Assert.Equal(1, slider.SelectIndex);
+        Assert.Equal(-720f, pages.anchoredPosition.x, 3);
     }
 
     [Fact]
@@ -175,6 +182,10 @@ public class UiTests : System.IDisposable
         Drag(picker.unitYear, 30f);
         Assert.Equal(2025, picker.year);
         Assert.Equal(28, picker.day);
+
+        picker.SetDate(2023, 2, 31);
+        EngineLoop.RunFrames(10);
+        Assert.Equal(28, picker.day);
     }
 
     [Fact]
@@ -186,6 +197,11 @@ public class UiTests : System.IDisposable
         picker.unitYear.ResetCurrentValue(1999);
         EngineLoop.RunFrames(10);
         Assert.Equal(2000, picker.year);
+
+        picker.unitYear.SetLimitRange(2050, 2100);
+        picker.unitYear.ResetCurrentValue(2000);
+        EngineLoop.RunFrames(10);
+        Assert.Equal(2003, picker.year);
     }
 
     [Fact]
@@ -208,6 +224,8 @@ public class UiTests : System.IDisposable
         Assert.Same(Graphic.defaultGraphicMaterial, image.material);
         Assert.Same(Graphic.defaultGraphicMaterial, text.material);
         Assert.Same(UIMaterialCache.premultipliedMaterial, custom.materialForRendering);
+        Assert.NotSame(UIMaterialCache.etc1GrayMaterial.shader,
+            UIMaterialCache.GetMaterial(UIMaterialCache.UIMaterialType.OPAQUE).shader);
     }
 
     [Fact]
@@ -229,6 +247,11 @@ public class UiTests : System.IDisposable
         Assert.Equal(new Color(0.2f, 0.4f, 0.6f, 1f), image.color);
         Assert.Equal(Color.white, text.color);
         Assert.Same(Graphic.defaultGraphicMaterial, text.material);
+
+        image.color = new Color(0f, 1f, 0f, 1f);
+        filter.enabled = true;
+        filter.enabled = false;
+        Assert.Equal(new Color(0f, 1f, 0f, 1f), image.color);
     }
 
     [Fact]
@@ -310,6 +333,9 @@ public class UiTests : System.IDisposable
         manager.SetCanvasToPreferResolution(popup);
         Assert.Equal(new Vector2(100f / 1800f, 1f - 100f / 1800f), new Vector2(container.anchorMin.x, container.anchorMax.x));
         Assert.Equal(new Vector2(0.5f, 0.5f), ((RectTransform)canvas).anchorMin);
+
+        UnityEngine.Object.Destroy(new GameObject("UI2").AddComponent<UILayerManager>().gameObject);
+        Assert.Same(manager, UILayerManager.instance);
     }
 
     [Fact]
@@ -370,6 +396,63 @@ public class UiTests : System.IDisposable
         trigger.RemoveClickListener(callback);
         trigger.OnPointerClick(Pointer(0f));
         Assert.Equal(1, clicks);
+    }
+
+    [Fact]
+    public void ListenersRemovedDuringDispatchLetTheOthersRun()
+    {
+        var calls = new System.Collections.Generic.List<string>();
+        var click = ClickTrigger.Get(Node("Click", null));
+        Action<object[]> onClick = null;
+        onClick = args => { calls.Add("click"); click.RemoveClickListener(onClick); };
+        click.AddClickListener(onClick);
+        click.AddClickListener(args => calls.Add("click2"));
+        click.OnPointerClick(Pointer(0f));
+
+        var button = ButtonTrigger.Get(Node("Button", null));
+        Action<object[]> onButton = null;
+        onButton = args => { calls.Add("button"); button.RemoveClickListener(onButton); };
+        button.AddClickListener(onButton);
+        button.AddClickListener(args => calls.Add("button2"));
+        button.InvokeClickListener();
+
+        var drag = DragTrigger.Get(Node("Drag", null));
+        Action<object[]> onBegin = null;
+        onBegin = args => { calls.Add("begin"); drag.RemoveBeginListener(onBegin); };
+        drag.AddBeginListener(onBegin);
+        drag.AddBeginListener(args => calls.Add("begin2"));
+        drag.OnBeginDrag(Pointer(0f));
+
+        var events = Singleton<AppEventDispatcher>.instance;
+        Action onEscape = null;
+        onEscape = () => { calls.Add("escape"); events.RemoveListener(AppEvent.Escape, onEscape); };
+        events.AddListener(AppEvent.Escape, onEscape);
+        events.AddListener(AppEvent.Escape, () => calls.Add("escape2"));
+        events.TriggerEscape();
+
+        var action = new EventAction();
+        Action onAction = null;
+        onAction = () => { calls.Add("action"); action.RemoveListener(onAction); };
+        action.AddListener(onAction);
+        action.AddListener(() => calls.Add("action2"));
+        action.Invoke();
+
+        var actionT1 = new EventActionT1<int>();
+        Action<int> onT1 = null;
+        onT1 = arg => { calls.Add("t1"); actionT1.RemoveListener(onT1); };
+        actionT1.AddListener(onT1);
+        actionT1.AddListener(arg => calls.Add("t1b"));
+        actionT1.Invoke(1);
+
+        var actionTn = new EventActionTn();
+        Action<object[]> onTn = null;
+        onTn = args => { calls.Add("tn"); actionTn.RemoveListener(onTn); };
+        actionTn.AddListener(onTn);
+        actionTn.AddListener(args => calls.Add("tnb"));
+        actionTn.Invoke();
+
+        Assert.Equal(new[] { "click", "click2", "button", "button2", "begin", "begin2", "escape", "escape2",
+            "action", "action2", "t1", "t1b", "tn", "tnb" }, calls);
     }
 
     [Fact]

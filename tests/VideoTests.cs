@@ -45,8 +45,16 @@ public class VideoTests
         Assert.Equal(1, calls);
         Assert.False(Players()[0].isPlaying);
 
-        _manager.PlayFullScreenVideoFile(Clip, () => calls++);
+        int replays = 0;
+        _manager.PlayFullScreenVideoFile(Clip, () =>
+        {
+            calls++;
+            _manager.PlayFullScreenVideoFile(Clip, () => replays++);
+        });
         Assert.Single(Players());
+        Assert.True(EngineLoop.RunUntil(() => calls > 1, 200));
+        Assert.Equal(0, replays);
+        Assert.True(EngineLoop.RunUntil(() => replays > 0, 200));
     }
 
     [Fact]

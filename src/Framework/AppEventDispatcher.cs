@@ -93,20 +93,22 @@ namespace Framework
             List<Action> csharpEvent;
             if (_mapEvent2csListener.TryGetValue(appEvent, out csharpEvent))
             {
-                // The count is taken once before the loop, so a listener that removes an entry
-                // during dispatch can cause an out-of-range error or a skipped entry.
-                for (int i = 0, size = csharpEvent.Count; i < size; i++)
+                // The list is copied first, so a listener that removes an entry during dispatch
+                // neither breaks the walk nor runs the removed one.
+                foreach (var listener in csharpEvent.ToArray())
                 {
-                    csharpEvent[i]();
+                    if (csharpEvent.Contains(listener))
+                        listener();
                 }
             }
 
             List<LuaListener> luaEvent;
             if (_mapEvent2luaListener.TryGetValue(appEvent, out luaEvent))
             {
-                for (int i = 0, size = luaEvent.Count; i < size; i++)
+                foreach (var listener in luaEvent.ToArray())
                 {
-                    luaEvent[i].Invoke();
+                    if (luaEvent.Contains(listener))
+                        listener.Invoke();
                 }
             }
         }

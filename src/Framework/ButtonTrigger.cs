@@ -206,16 +206,16 @@ namespace Framework
         /// </summary>
         public void InvokeClickListener()
         {
-            var count = _listLuaListener.Count;
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listLuaListener.ToArray())
             {
-                _listLuaListener[i].Invoke();
+                if (_listLuaListener.Contains(listener))
+                    listener.Invoke();
             }
 
-            count = _listCsharpListener.Count;
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listCsharpListener.ToArray())
             {
-                _listCsharpListener[i].Invoke();
+                if (_listCsharpListener.Contains(listener))
+                    listener.Invoke();
             }
         }
 
@@ -237,6 +237,7 @@ namespace Framework
             int index = FindLuaListener(callback, callObject);
             if (index != -1)
             {
+                _listLuaListener[index].Dispose();
                 _listLuaListener.RemoveAt(index);
             }
         }

@@ -85,6 +85,7 @@ namespace Framework
             int index = FindLuaListener(_listLuaClickListener, callback, callObject);
             if (index != -1)
             {
+                _listLuaClickListener[index].Dispose();
                 _listLuaClickListener.RemoveAt(index);
             }
         }
@@ -122,6 +123,7 @@ namespace Framework
             int index = FindLuaListener(_listLuaDownListener, callback, callObject);
             if (index != -1)
             {
+                _listLuaDownListener[index].Dispose();
                 _listLuaDownListener.RemoveAt(index);
             }
         }
@@ -159,6 +161,7 @@ namespace Framework
             int index = FindLuaListener(_listLuaUpListener, callback, callObject);
             if (index != -1)
             {
+                _listLuaUpListener[index].Dispose();
                 _listLuaUpListener.RemoveAt(index);
             }
         }
@@ -189,16 +192,16 @@ namespace Framework
         /// </summary>
         public void OnPointerDown(PointerEventData eventData)
         {
-            int count = _listLuaDownListener.Count;
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listLuaDownListener.ToArray())
             {
-                _listLuaDownListener[i].Invoke(eventData);
+                if (_listLuaDownListener.Contains(listener))
+                    listener.Invoke(eventData);
             }
             
-            count = _listCsharpDownListener.Count;
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listCsharpDownListener.ToArray())
             {
-                _listCsharpDownListener[i].Invoke(eventData);
+                if (_listCsharpDownListener.Contains(listener))
+                    listener.Invoke(eventData);
             }
         }
 
@@ -208,31 +211,31 @@ namespace Framework
         /// </summary>
         public void OnPointerClick(PointerEventData eventData)
         {
-            int count = _listLuaClickListener.Count;
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listLuaClickListener.ToArray())
             {
-                _listLuaClickListener[i].Invoke(eventData);
+                if (_listLuaClickListener.Contains(listener))
+                    listener.Invoke(eventData);
             }
             
-            count = _listCsharpClickListener.Count;
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listCsharpClickListener.ToArray())
             {
-                _listCsharpClickListener[i].Invoke(eventData);
+                if (_listCsharpClickListener.Contains(listener))
+                    listener.Invoke(eventData);
             }
         }
 
         public void OnPointerUp(PointerEventData eventData)
         {
-            int count = _listLuaUpListener.Count;
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listLuaUpListener.ToArray())
             {
-                _listLuaUpListener[i].Invoke(eventData);
+                if (_listLuaUpListener.Contains(listener))
+                    listener.Invoke(eventData);
             }
             
-            count = _listCsharpUpListener.Count;
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listCsharpUpListener.ToArray())
             {
-                _listCsharpUpListener[i].Invoke(eventData);
+                if (_listCsharpUpListener.Contains(listener))
+                    listener.Invoke(eventData);
             }
         }
 

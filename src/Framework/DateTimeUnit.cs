@@ -459,8 +459,9 @@ namespace Framework
 
                 // When the grid after the centre fails IsValid, the grids still move but none
                 // changes list. The centre grid therefore stays the same, and the snap on release
-                // pulls it back.
-                if (it.Next.Value.IsValid())
+                // pulls it back. A centre with no grid after it still scrolls, and recycling fills
+                // in below.
+                if (it.Next == null || it.Next.Value.IsValid())
 
                 {
 
@@ -547,8 +548,9 @@ namespace Framework
             {
 
                 // Same as the upward case: if the grid above the centre fails IsValid, nothing
-                // changes list and the release snap undoes the move.
-                if (_linkedTop.Last.Value.IsValid())
+                // changes list and the release snap undoes the move. With no grid above, recycled
+                // grids go above the centre.
+                if (_linkedTop.Last == null || _linkedTop.Last.Value.IsValid())
 
                 {
 
@@ -568,7 +570,7 @@ namespace Framework
 
                         {
 
-                            pos.y = _linkedTop.First.Value.text.rectTransform.anchoredPosition.y + (_gridHeight + spacing);
+                            pos.y = (_linkedTop.First ?? _linkedBottom.First).Value.text.rectTransform.anchoredPosition.y + (_gridHeight + spacing);
 
                             rectTrans.anchoredPosition = pos;
 
@@ -576,7 +578,7 @@ namespace Framework
 
                             // Placed one pitch above the topmost grid, with that grid's value
                             // minus one.
-                            it.Value.value = GetFormatValue(_linkedTop.First.Value.value - 1);
+                            it.Value.value = GetFormatValue((_linkedTop.First ?? _linkedBottom.First).Value.value - 1);
 
                             _linkedBottom.RemoveLast();
 
@@ -792,7 +794,8 @@ namespace Framework
 
                         it = it.Next;
 
-                        if (IsValueInLimit(target.Value.value))
+                        // With no grid in range, the last one stays as the centre.
+                        if (IsValueInLimit(target.Value.value) || it == null)
 
                         {
 

@@ -147,6 +147,8 @@ namespace Framework
 
             {
 
+                _listLuaBeginListener[index].Dispose();
+
                 _listLuaBeginListener.RemoveAt(index);
 
             }
@@ -223,6 +225,8 @@ namespace Framework
 
             {
 
+                _listLuaDragListener[index].Dispose();
+
                 _listLuaDragListener.RemoveAt(index);
 
             }
@@ -294,6 +298,8 @@ namespace Framework
             if (index != -1)
 
             {
+
+                _listLuaEndListener[index].Dispose();
 
                 _listLuaEndListener.RemoveAt(index);
 
@@ -371,27 +377,28 @@ namespace Framework
 
         {
 
-            // Count is read once, so a listener added during dispatch waits for the next event.
+            // Each list is copied first, so a listener added during dispatch waits for the next event,
+            // and one removed during it is skipped.
             // Lua listeners are always called before native ones.
-            int count = _listLuaBeginListener.Count;
-
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listLuaBeginListener.ToArray())
 
             {
 
-                _listLuaBeginListener[i].Invoke(eventData);
+                if (_listLuaBeginListener.Contains(listener))
+
+                    listener.Invoke(eventData);
 
             }
 
 
 
-            count = _listCsharpBeginListener.Count;
-
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listCsharpBeginListener.ToArray())
 
             {
 
-                _listCsharpBeginListener[i].Invoke(eventData);
+                if (_listCsharpBeginListener.Contains(listener))
+
+                    listener.Invoke(eventData);
 
             }
 
@@ -405,25 +412,25 @@ namespace Framework
 
         {
 
-            int count = _listLuaDragListener.Count;
-
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listLuaDragListener.ToArray())
 
             {
 
-                _listLuaDragListener[i].Invoke(eventData);
+                if (_listLuaDragListener.Contains(listener))
+
+                    listener.Invoke(eventData);
 
             }
 
 
 
-            count = _listCsharpDragListener.Count;
-
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listCsharpDragListener.ToArray())
 
             {
 
-                _listCsharpDragListener[i].Invoke(eventData);
+                if (_listCsharpDragListener.Contains(listener))
+
+                    listener.Invoke(eventData);
 
             }
 
@@ -437,25 +444,25 @@ namespace Framework
 
         {
 
-            int count = _listLuaEndListener.Count;
-
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listLuaEndListener.ToArray())
 
             {
 
-                _listLuaEndListener[i].Invoke(eventData);
+                if (_listLuaEndListener.Contains(listener))
+
+                    listener.Invoke(eventData);
 
             }
 
 
 
-            count = _listCsharpEndListener.Count;
-
-            for (int i = 0; i < count; i++)
+            foreach (var listener in _listCsharpEndListener.ToArray())
 
             {
 
-                _listCsharpEndListener[i].Invoke(eventData);
+                if (_listCsharpEndListener.Contains(listener))
+
+                    listener.Invoke(eventData);
 
             }
 

@@ -59,17 +59,19 @@ namespace Framework
             var node = _listCsharpListener.First;
             while (node != null)
             {
+                var next = node.Next;
+                // Next is read before the call, so a listener that removes its own node during the
+                // call does not end the walk.
                 node.Value();
-                // Next is read after the call, so a listener that removes its own node during the
-                // call ends the walk early.
-                node = node.Next;
+                node = next;
             }
 
             var node2 = _listLuaListener.First;
             while (node2 != null)
             {
+                var next2 = node2.Next;
                 node2.Value.Invoke();
-                node2 = node2.Next;
+                node2 = next2;
             }
         }
 
@@ -144,15 +146,17 @@ namespace Framework
             var node = _listCsharpListener.First;
             while (node != null)
             {
+                var next = node.Next;
                 node.Value(arg);
-                node = node.Next;
+                node = next;
             }
 
             var node2 = _listLuaListener.First;
             while (node2 != null)
             {
+                var next2 = node2.Next;
                 node2.Value.Invoke<T>(arg);
-                node2 = node2.Next;
+                node2 = next2;
             }
         }
 
@@ -226,15 +230,17 @@ namespace Framework
             var node = _listCsharpListener.First;
             while (node != null)
             {
+                var next = node.Next;
                 node.Value(arg);
-                node = node.Next;
+                node = next;
             }
 
             var node2 = _listLuaListener.First;
             while (node2 != null)
             {
+                var next2 = node2.Next;
                 node2.Value.Invoke<object[]>(arg);
-                node2 = node2.Next;
+                node2 = next2;
             }
         }
 

@@ -202,13 +202,13 @@ namespace Framework
 
                 var eventData = args[0] as UnityEngine.EventSystems.PointerEventData;
                 var position = eventData.position;
-                // The total swipe distance is measured from the first touch. Any nonzero distance
-                // counts as a flick and steps one page past the page already selected while
-                // dragging.
+                // The total swipe distance is measured from the first touch. A nonzero distance
+                // within half a page counts as a flick and steps one page. A longer one has
+                // already moved the selection while dragging.
                 float deltaX = position.x - _firstDragPosX;
                 deltaX *= ScreenUnit2uiUnit;
 
-                if (Mathf.Abs(deltaX) > 0)
+                if (Mathf.Abs(deltaX) > 0 && Mathf.Abs(deltaX) <= _pageHalfWidth)
                 {
                     OnFastScroll(deltaX);
                 }
@@ -290,8 +290,10 @@ namespace Framework
             float x = baseX + _currentPosition.x;
             float moveX = 0 - x;
 
-            // The sequence is not killed here and _currentPosition is not updated by the tween. A
-            // new drag reads the real position in OnDragBegin.
+            // A running snap is killed first, so _moveSequence always holds the latest one.
+            // _currentPosition is not updated by the tween. A new drag reads the real position in
+            // OnDragBegin.
+            KillMoveSequence();
             _moveSequence = DOTween.Sequence();
             _moveSequence.Append(_transfPages.DOAnchorPosX(_currentPosition.x + moveX, SmoothDuration));
             _moveSequence.AppendCallback(OnMoveSequenceCompleted);

@@ -24,8 +24,11 @@ namespace Framework
 
         public virtual void OnDestroy()
         {
-            // Any destroyed instance clears the slot, including one that was rejected in Awake.
-            MonoSingleton<T>.instance = null;
+            // Only the instance that holds the slot clears it, so a rejected second one leaves it.
+            if (MonoSingleton<T>.instance == this)
+            {
+                MonoSingleton<T>.instance = null;
+            }
         }
     }
 }

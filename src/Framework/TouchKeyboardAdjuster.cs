@@ -106,10 +106,10 @@ namespace Framework
         public float GetKeyboardHeight()
         {
             using (AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaObject activity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject unityPlayer = activity.Get<AndroidJavaObject>("mUnityPlayer"))
+            using (AndroidJavaObject view = unityPlayer.Call<AndroidJavaObject>("getView"))
             {
-                AndroidJavaObject unityPlayer = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity").Get<AndroidJavaObject>("mUnityPlayer");
-                AndroidJavaObject view = unityPlayer.Call<AndroidJavaObject>("getView");
-
                 using (AndroidJavaObject viewRect = new AndroidJavaObject("android.graphics.Rect"))
                 {
                     view.Call("getWindowVisibleDisplayFrame", viewRect);

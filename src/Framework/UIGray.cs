@@ -93,8 +93,14 @@ namespace Framework
             }
             graphic.UnregisterDirtyMaterialCallback(OnMaterialDirty);
 
-            // Default materials are restored by clearing the override. Custom ones only need the
-            // grey copy released and a rebuild.
+            if (targetMaterial != null)
+            {
+                GrayMaterials.Remove(targetMaterial);
+                targetMaterial = null;
+            }
+
+            // Default materials are restored by clearing the override. Custom ones only need a
+            // rebuild.
             if (sourceMaterial != null)
             {
                 if (sourceMaterial == Image.defaultETC1GraphicMaterial ||
@@ -104,11 +110,6 @@ namespace Framework
                 }
                 else
                 {
-                    if (targetMaterial != null)
-                    {
-                        GrayMaterials.Remove(targetMaterial);
-                        targetMaterial = null;
-                    }
                     graphic.SetMaterialDirty();
                 }
             }

@@ -81,9 +81,7 @@ namespace Framework
             {
                 if (_opaqueMaterial == null)
                 {
-                    // This uses the same shader as etc1GrayMaterial but is a separate Material
-                    // instance.
-                    _opaqueMaterial = new Material(YShaderUtils.Find("GalmeVia/UI/DefaultETC1Gray"));
+                    _opaqueMaterial = new Material(YShaderUtils.Find("GalmeVia/UI/Opaque"));
                 }
                 return _opaqueMaterial;
             }

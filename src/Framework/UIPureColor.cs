@@ -34,8 +34,6 @@ namespace Framework
         void Awake()
         {
             this.graphic = this.GetComponent<Graphic>();
-            // The color captured at Awake is what disabling restores, so color changes made
-            // afterward are lost on disable.
             this.sourceColor = graphic.color;
         }
 
@@ -49,6 +47,9 @@ namespace Framework
             // Marking the material dirty triggers OnMaterialDirty right away, so the swap applies
             // immediately on enable.
             graphic.SetMaterialDirty();
+            // The color at enable is what disabling restores, so a change made while disabled is
+            // kept.
+            this.sourceColor = graphic.color;
             this.UpdateColor();
         }
 

@@ -712,10 +712,10 @@ namespace Framework
 			List<Action> callbackList;
 			if (_mapPath2csListener.TryGetValue(path, out callbackList))
 			{
-				// Every listener for the path fires, and then the list is emptied so each one
-				// fires only once. The dictionary key stays, holding an empty list. A clip that
-				// ends and a start that fails both arrive here, so a listener cannot tell the two
-				// apart.
+				// Every listener for the path fires once. The entry is taken out first, so a
+				// listener that plays the path again waits for the new clip. A clip that ends and
+				// a start that fails both arrive here, so a listener cannot tell the two apart.
+				_mapPath2csListener.Remove(path);
 				for (int i = 0; i < callbackList.Count; i++)
 				{
 					callbackList[i].Invoke();
@@ -726,6 +726,7 @@ namespace Framework
 			List<LuaListener> callbackList2;
 			if (_mapPath2luaListener.TryGetValue(path, out callbackList2))
 			{
+				_mapPath2luaListener.Remove(path);
 				for (int i = 0; i < callbackList2.Count; i++)
 				{
 					callbackList2[i].Invoke();

@@ -47,12 +47,12 @@ namespace Framework
         }
 
         /// <summary>
-        /// Disposes every cached resource, then starts an empty list. References held elsewhere
-        /// still point at the disposed objects.
+        /// Disposes every cached resource, then starts an empty list. Each Dispose takes its
+        /// resource out of the list. References held elsewhere still point at the disposed objects.
         /// </summary>
         public static void ClearAll()
         {
-            for (LinkedListNode<YResource> node = listResource.First; node != null; node = node.Next)
+            for (LinkedListNode<YResource> node = listResource.First; node != null; node = listResource.First)
             {
                 node.Value.Dispose();
             }
@@ -88,10 +88,13 @@ namespace Framework
 
         /// <summary>
         /// Releases each dependency once, matching the Retain in AddDepend. Unload(true) also
-        /// destroys objects already loaded from the bundle.
+        /// destroys objects already loaded from the bundle. The resource leaves the cache, so a
+        /// later Get for its url makes a new one.
         /// </summary>
         public void Dispose()
         {
+            listResource.Remove(this);
+
             for (LinkedListNode<YResource> node = _listDepend.First; node != null; node = node.Next)
             {
                 node.Value.Release();

@@ -119,6 +119,7 @@ namespace ResUpdate
             }
             else
             {
+                Scheduler.instance.RemoveFrameListener(OnTick);
                 CompleteResUpdate();
             }
         }
