@@ -34,9 +34,9 @@ public class UiTests : System.IDisposable
         return rect;
     }
 
-    private static PointerEventData Pointer(float x, float y = 0f)
+    private static PointerEventData Pointer(float x, float y = 0f, bool dragging = false)
     {
-        return new PointerEventData(null) { position = new Vector2(x, y), delta = new Vector2(0f, y) };
+        return new PointerEventData(null) { position = new Vector2(x, y), delta = new Vector2(0f, y), dragging = dragging };
     }
 
     private static void Near(Vector2 expected, Vector2 actual)
@@ -83,7 +83,7 @@ public class UiTests : System.IDisposable
         drag.OnPointerDown(Pointer(1000f));
         drag.OnDrag(Pointer(900f));
         Assert.Equal(-100f, pages.anchoredPosition.x, 3);
-        drag.OnPointerUp(Pointer(900f));
+        drag.OnPointerUp(Pointer(900f, 0f, true));
         EngineLoop.RunFrames(10);
         Assert.Equal(-720f, pages.anchoredPosition.x, 3);
         Assert.Equal(1, slider.SelectIndex);
@@ -99,10 +99,15 @@ public class UiTests : System.IDisposable
 
         drag.OnPointerDown(Pointer(1000f));
         drag.OnDrag(Pointer(600f));
-        drag.OnPointerUp(Pointer(600f));
+        drag.OnPointerUp(Pointer(600f, 0f, true));
         EngineLoop.RunFrames(10);
         Assert.Equal(1, slider.SelectIndex);
         Assert.Equal(-720f, pages.anchoredPosition.x, 3);
+
+        drag.OnPointerDown(Pointer(1000f));
+        drag.OnPointerUp(Pointer(1001f));
+        EngineLoop.RunFrames(10);
+        Assert.Equal(1, slider.SelectIndex);
     }
 
     [Fact]

@@ -202,13 +202,13 @@ namespace Framework
 
                 var eventData = args[0] as UnityEngine.EventSystems.PointerEventData;
                 var position = eventData.position;
-                // The total swipe distance is measured from the first touch. A nonzero distance
-                // within half a page counts as a flick and steps one page. A longer one has
-                // already moved the selection while dragging.
+                // The total swipe distance is measured from the first touch. A drag, not a tap,
+                // that ends a nonzero distance within half a page away counts as a flick and steps
+                // one page. A longer one has already moved the selection while dragging.
                 float deltaX = position.x - _firstDragPosX;
                 deltaX *= ScreenUnit2uiUnit;
 
-                if (Mathf.Abs(deltaX) > 0 && Mathf.Abs(deltaX) <= _pageHalfWidth)
+                if (eventData.dragging && Mathf.Abs(deltaX) > 0 && Mathf.Abs(deltaX) <= _pageHalfWidth)
                 {
                     OnFastScroll(deltaX);
                 }

@@ -40,6 +40,7 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
+        public bool dragging { get; set; }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
