@@ -570,7 +570,9 @@ namespace Framework
 
                         {
 
-                            pos.y = (_linkedTop.First ?? _linkedBottom.First).Value.text.rectTransform.anchoredPosition.y + (_gridHeight + spacing);
+                            var topmost = _linkedTop.First ?? _linkedBottom.First;
+
+                            pos.y = topmost.Value.text.rectTransform.anchoredPosition.y + (_gridHeight + spacing);
 
                             rectTrans.anchoredPosition = pos;
 
@@ -578,7 +580,7 @@ namespace Framework
 
                             // Placed one pitch above the topmost grid, with that grid's value
                             // minus one.
-                            it.Value.value = GetFormatValue((_linkedTop.First ?? _linkedBottom.First).Value.value - 1);
+                            it.Value.value = GetFormatValue(topmost.Value.value - 1);
 
                             _linkedBottom.RemoveLast();
 

@@ -377,8 +377,8 @@ namespace Framework
 
         {
 
-            // Each list is copied first, so a listener added during dispatch waits for the next event,
-            // and one removed during it is skipped.
+            // Each list is copied first, so a listener added during dispatch waits for the next
+            // event, and one removed during it is skipped.
             // Lua listeners are always called before native ones.
             foreach (var listener in _listLuaBeginListener.ToArray())
 

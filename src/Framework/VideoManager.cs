@@ -720,7 +720,6 @@ namespace Framework
 				{
 					callbackList[i].Invoke();
 				}
-				callbackList.Clear();
 			}
 
 			List<LuaListener> callbackList2;
@@ -731,7 +730,6 @@ namespace Framework
 				{
 					callbackList2[i].Invoke();
 				}
-				callbackList2.Clear();
 			}
 		}
 
