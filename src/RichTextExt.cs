@@ -426,7 +426,7 @@ public class RichTextExt : Text
         var listVertex = cachedTextGenerator.verts;
         var unitsPerPixel = 1 / pixelsPerUnit;
         // The last four vertices are skipped and not added to the mesh.
-        var vertexCount = listVertex.Count - 4;
+        var vertexCount = listVertex.Count - UIVertexPerChar;
 
         vertexHelper.Clear();
         // Runs on the generator's vertices before they are scaled; sprite positions are scaled and

@@ -23,10 +23,10 @@ namespace Core
         public static string Env;
         public static bool IsDevMode = false;    //是否开发模式
         /// <summary>
-        /// 2.2222… is 20:9 and 1.3333… is 4:3, the allowed range of screen aspect ratios.
+        /// 20:9 and 4:3 bound the allowed range of screen aspect ratios.
         /// </summary>
-        public static float MaxAspect = 2.2222222222222223F;
-        public static float MinAspect = 1.3333333333333333F;
+        public static float MaxAspect = 20F / 9F;
+        public static float MinAspect = 4F / 3F;
         public static float PreferResolutionWidth = 1600; //优先设计尺寸
         public static float PreferResolutionHeight = 960;//优先设计尺寸
         public static float UnitPerPixel = 0.01F;

@@ -118,9 +118,8 @@ namespace Framework
             RectTransform container = canvas.transform.Find("Container") as RectTransform;
             scaler.referenceResolution = new Vector2(1280f, 720f);
             scaler.matchWidthOrHeight = _scaler.matchWidthOrHeight;
-            // 2.2222223 equals 1600/720, the same threshold at which SetPreferResolution starts
-            // filling width.
-            if (aspect > 2.2222223f)
+            // 1600/720 is the same threshold at which SetPreferResolution starts filling width.
+            if (aspect > (1280f + 320.0f) / 720f)
             {
                 float width = 720f * aspect;
                 // This is half the excess as a fraction of the full width, one margin for each

@@ -58,7 +58,7 @@ namespace ResUpdate
 
             _gameObject = UnityEngine.Object.Instantiate(resource.GetAsset<GameObject>());
             _transform = _gameObject.transform;
-            _layer = MonoSingleton<UILayerManager>.instance.GetLayer(6);
+            _layer = MonoSingleton<UILayerManager>.instance.GetLayer(UILayerName.Warn);
             _layer.AddChild(_transform, false);
             _txtContent = _transform.Find("Dialog/Text").GetComponent<Text>();
             _txtConfirm = _transform.Find("Dialog/Btn_Confirm/Text").GetComponent<Text>();

@@ -21,7 +21,7 @@ namespace ResUpdate
             if (!Core.Config.IsInAudit)
             {
                 MonoSingleton<AudioManager>.instance.PlaySound("Assets/GalmeVia/Res/Audio/Common/m-count-0001.mp3");
-                var layer = MonoSingleton<UILayerManager>.instance.GetLayer(2);
+                var layer = MonoSingleton<UILayerManager>.instance.GetLayer(UILayerName.View);
                 GameObject gameObject = Object.Instantiate(resource.GetAsset<GameObject>());
                 _startContext.loadingInstance = gameObject;
                 layer.AddChild(gameObject.transform, false);
