@@ -509,8 +509,7 @@ public class RichTextExt : Text
                 listVertex[j] = v;
             }
 
-            var rightBottomIndex = startIndex;
-            var vertex = listVertex[rightBottomIndex];
+            var vertex = listVertex[startIndex];
             vertex.position = vertex.position * unitsPerPixel + (Vector3)vector;
             // Centre of the image from the quad's first vertex: for size 32 this is (+16, -16 - 8)
             // from that vertex.

@@ -13,21 +13,21 @@ namespace Framework
         public virtual void Awake()
         {
             // The first Awake claims the slot. A second instance of the same type throws.
-            if (MonoSingleton<T>.instance == null)
+            if (instance == null)
             {
-                MonoSingleton<T>.instance = (T) this;
+                instance = (T)this;
                 return;
             }
 
-            throw new InvalidOperationException(("This is a singleton, type is " + typeof (T)) + ".");
+            throw new InvalidOperationException("This is a singleton, type is " + typeof(T) + ".");
         }
 
         public virtual void OnDestroy()
         {
             // Only the instance that holds the slot clears it, so a rejected second one leaves it.
-            if (MonoSingleton<T>.instance == this)
+            if (instance == this)
             {
-                MonoSingleton<T>.instance = null;
+                instance = null;
             }
         }
     }

@@ -77,8 +77,7 @@ namespace Framework
         public byte[] Encode()
         {
             var serializer = MessagePackSerializer.Get<Dictionary<string, string>>();
-            var stream = serializer.PackSingleObject(_mapName2bundle);
-            return stream;
+            return serializer.PackSingleObject(_mapName2bundle);
         }
     }
 }

@@ -149,10 +149,7 @@ namespace ResUpdate
 
         private void OnProgressCompleted()
         {
-            if (EventProgressCompleted != null)
-            {
-                EventProgressCompleted?.Invoke();
-            }
+            EventProgressCompleted?.Invoke();
         }
 
         private void OnProgressTick()

@@ -75,8 +75,8 @@ namespace ResUpdate
 
         public void SetVersion(string version, string resVersion)
         {
-            _txtVersion.text = ("App: v" + version);
-            _txtResVersion.text = ("Res: v" + resVersion);
+            _txtVersion.text = "App: v" + version;
+            _txtResVersion.text = "Res: v" + resVersion;
         }
 
         /// <summary>
@@ -231,10 +231,7 @@ namespace ResUpdate
 
         private void OnProgressCompleted()
         {
-            if (EventProgressCompleted != null)
-            {
-                EventProgressCompleted?.Invoke();
-            }
+            EventProgressCompleted?.Invoke();
         }
 
         private void OnProgressTick()

@@ -32,7 +32,7 @@ namespace GalmeVia.Scripts.Start
             // way so start-up never stops here.
             if (string.IsNullOrEmpty(response.error))
             {
-                Dictionary<string, object> dict = (Dictionary<string, object>)Json.Deserialize(((HttpResponse_Lua)(object)response).text);
+                Dictionary<string, object> dict = (Dictionary<string, object>)Json.Deserialize(((HttpResponse_Lua)response).text);
                 Core.Config.OverrideFromServer(dict);
             }
 
