@@ -167,8 +167,8 @@ public class RichTextExt : Text
     {
         get
         {
-            var _textGenerationSettingsSize = GetGenerationSettings(Vector2.zero);
-            return this.cachedTextGeneratorForLayout.GetPreferredWidth(_outputText, _textGenerationSettingsSize) / this.pixelsPerUnit;
+            var generationSettings = GetGenerationSettings(Vector2.zero);
+            return this.cachedTextGeneratorForLayout.GetPreferredWidth(_outputText, generationSettings) / this.pixelsPerUnit;
         }
     }
 
@@ -176,8 +176,8 @@ public class RichTextExt : Text
     {
         get
         {
-            var _textGenerationSettingsSize = GetGenerationSettings(new Vector2(rectTransform.rect.size.x, 0.0f));
-            return this.cachedTextGeneratorForLayout.GetPreferredHeight(_outputText, _textGenerationSettingsSize) / this.pixelsPerUnit;
+            var generationSettings = GetGenerationSettings(new Vector2(rectTransform.rect.size.x, 0.0f));
+            return this.cachedTextGeneratorForLayout.GetPreferredHeight(_outputText, generationSettings) / this.pixelsPerUnit;
         }
     }
 
@@ -563,26 +563,26 @@ public class RichTextExt : Text
             vertPosition[0].y = vertPosition[1].y = final1;
             vertPosition[2].y = vertPosition[3].y = final2;
 
-            var maxUv = Vector2.one;
-            var minUv = Vector2.zero;
+            var minUv = Vector2.one;
+            var maxUv = Vector2.zero;
             for (var j = 0; j < _tempVerts.Length; j++)
             {
                 var v = underlineCharacterVertices[j];
                 v.position = vertPosition[j];
                 var uv0 = v.uv0;
-                maxUv.x = Mathf.Min(maxUv.x, uv0.x);
-                maxUv.y = Mathf.Min(maxUv.y, uv0.y);
-                minUv.x = Mathf.Max(minUv.x, uv0.x);
-                minUv.y = Mathf.Max(minUv.y, uv0.y);
+                minUv.x = Mathf.Min(minUv.x, uv0.x);
+                minUv.y = Mathf.Min(minUv.y, uv0.y);
+                maxUv.x = Mathf.Max(maxUv.x, uv0.x);
+                maxUv.y = Mathf.Max(maxUv.y, uv0.y);
                 _tempVerts[j] = v;
             }
 
             // Every vertex samples the centre of the dash glyph's UV box, giving a flat colour
             // with no glyph edges.
-            maxUv = (maxUv + minUv) * 0.5f;
+            var centreUv = (minUv + maxUv) * 0.5f;
             for (int j = 0; j < _tempVerts.Length; j++)
             {
-                _tempVerts[j].uv0 = maxUv;
+                _tempVerts[j].uv0 = centreUv;
             }
 
             vertexHelper.AddUIVertexQuad(_tempVerts);

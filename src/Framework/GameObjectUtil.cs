@@ -62,13 +62,13 @@ namespace Framework
             var transform = gameObject.transform;
             for (int i = 0; i < transform.childCount; ++i)
             {
-                var go = transform.GetChild(i);
-                var img = go.GetComponent<Renderer>();
-                if (img != null)
+                var child = transform.GetChild(i);
+                var renderer = child.GetComponent<Renderer>();
+                if (renderer != null)
                 {
-                    img.sortingLayerID = layerId;
+                    renderer.sortingLayerID = layerId;
                 }
-                SetSortingLayer(go.gameObject, layerId);
+                SetSortingLayer(child.gameObject, layerId);
             }
         }
 

@@ -26,10 +26,10 @@ namespace Framework
 
             for (int i = transform.childCount - 1; i >= 0; i--)
             {
-                var tmp = transform.GetChild(i).GetComponent<UIAddColorFilter>();
-                if (tmp != null)
+                var filter = transform.GetChild(i).GetComponent<UIAddColorFilter>();
+                if (filter != null)
                 {
-                    tmp.SetAddColor(addColor);
+                    filter.SetAddColor(addColor);
                 }
             }
         }

@@ -15,10 +15,10 @@ namespace Framework
         public void SetPureColor(Color color)
         {
             this._pureColor = color;
-            UIPureColor clone = transform.GetComponent<UIPureColor>();
-            if (clone != null)
+            UIPureColor pureColor = transform.GetComponent<UIPureColor>();
+            if (pureColor != null)
             {
-                clone.color = this._pureColor;
+                pureColor.color = this._pureColor;
             }
             // The color propagates recursively through child filters, so a change at the root
             // reaches the whole subtree.
@@ -61,17 +61,17 @@ namespace Framework
         {
             if (transform.GetComponent<Graphic>() != null)
             {
-                var clone = transform.GetComponent<UIPureColor>();
-                if (clone == null)
+                var pureColor = transform.GetComponent<UIPureColor>();
+                if (pureColor == null)
                 {
-                    clone = transform.gameObject.AddComponent<UIPureColor>();
+                    pureColor = transform.gameObject.AddComponent<UIPureColor>();
                     // Only new components receive the current color. Existing ones are re-enabled
                     // and keep the color they already had.
-                    clone.color = _pureColor;
+                    pureColor.color = _pureColor;
                 }
-                else if (!clone.enabled)
+                else if (!pureColor.enabled)
                 {
-                    clone.enabled = true;
+                    pureColor.enabled = true;
                 }
             }
             for (int i = transform.childCount - 1; i >= 0; i--)
@@ -96,10 +96,10 @@ namespace Framework
         /// </summary>
         private void UnSetColorToChildrens(Transform transform)
         {
-            var clone = transform.GetComponent<UIPureColor>();
-            if (clone != null)
+            var pureColor = transform.GetComponent<UIPureColor>();
+            if (pureColor != null)
             {
-                clone.enabled = false;
+                pureColor.enabled = false;
             }
             for (int i = transform.childCount - 1; i >= 0; i--)
             {
